@@ -1,0 +1,72 @@
+using System.Linq;
+
+namespace EfdReader
+{
+    /// <summary>
+    /// Holds one open document: its name, its root container, its schema and the log of edits.
+    /// </summary>
+    public sealed class DocumentContext
+    {
+        public DocumentContext(string name, IDecodedItem[] elements, ElementSchema schema, ChangeLog changeLog)
+        {
+            this.name = name;
+            this.schema = schema;
+            this.changeLog = changeLog;
+            // The synthetic root uses id 0 and the name "root"; the schema's top-level elements
+            // become its allowed children.
+            this.root = new ContainerElement(changeLog, "root", 0L, elements);
+            this.root.GetDefinition().SetChildren(schema.GetElements());
+        }
+
+        /// <summary>
+        /// Unlike the named constructor, this one leaves the root without schema children, so
+        /// GetAllowedChildren finds nothing and an ordered InsertChild throws.
+        /// </summary>
+        public DocumentContext(IDecodedItem[] elements, ElementSchema schema, ChangeLog changeLog)
+        {
+            this.name = null;
+            this.schema = schema;
+            this.changeLog = changeLog;
+            this.root = new ContainerElement(changeLog, "root", 0L, elements);
+        }
+        public string GetName()
+        {
+            return this.name;
+        }
+        public void SetName(string name)
+        {
+            this.name = name;
+        }
+        public ContainerElement GetRoot()
+        {
+            return this.root;
+        }
+        public ElementSchema GetDocument()
+        {
+            return this.schema;
+        }
+        public IRecordSource[] GetElementTypes()
+        {
+            return this.changeLog.ToArray();
+        }
+        /// <summary>
+        /// Clears the change log; the tree itself is left as edited.
+        /// </summary>
+        public void Flush()
+        {
+            this.changeLog.Clear();
+        }
+        public ChangeLog GetStream()
+        {
+            return this.changeLog;
+        }
+
+        private string name;
+
+        private ContainerElement root;
+
+        private ElementSchema schema;
+
+        private ChangeLog changeLog;
+    }
+}

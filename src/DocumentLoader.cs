@@ -1,0 +1,47 @@
+namespace EfdReader
+{
+	/// <summary>
+	/// Turns schema text into an ElementSchema from a header and a list of element definitions.
+	/// </summary>
+	public sealed class DocumentLoader
+	{
+		public DocumentLoader(IItemLocator headerLocator, IItemFinder itemFinder)
+		{
+			this.headerLocator = headerLocator;
+			this.itemFinder = itemFinder;
+		}
+		/// <summary>
+		/// Wires the standard parsers; the same HeaderParser2 instance is shared by the header
+		/// parser and the schema parser.
+		/// </summary>
+		public static DocumentLoader CreateDefault()
+		{
+			NameParser nameParser = new NameParser();
+			IdParser idParser = new IdParser();
+			TypeParser typeParser = new TypeParser();
+			PropertyParser propertyParser = new PropertyParser();
+			HeaderParser2 blockParser = new HeaderParser2();
+			LevelRequirementApplier levelApplier = new LevelRequirementApplier();
+			ParentRequirementApplier parentApplier = new ParentRequirementApplier();
+			HeaderParser headerParser = new HeaderParser(blockParser);
+			SchemaParser schemaParser = new SchemaParser(nameParser, idParser, typeParser, propertyParser, blockParser, levelApplier, parentApplier);
+			return new DocumentLoader(headerParser, schemaParser);
+		}
+		public ElementSchema ReadDocument(System.IO.Stream stream)
+		{
+			// The stream is read to the end with the reader's default encoding detection.
+			string text = new System.IO.StreamReader(stream).ReadToEnd();
+			return this.ReadDocumentText(text);
+		}
+		public ElementSchema ReadDocumentText(string text)
+		{
+			// Header and elements are both located in the full text.
+			HeaderInfo header = this.headerLocator.FindItem(text);
+			ElementDefinition[] array = this.itemFinder.FindItems(text);
+			return new ElementSchema(header, array);
+		}
+		private IItemLocator headerLocator;
+		private IItemFinder itemFinder;
+
+	}
+}

@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+
+namespace EfdReader
+{
+    /// <summary>
+    /// Holds the EBML header fields; anything the file leaves out keeps its default.
+    /// </summary>
+    public sealed class EfdHeader
+    {
+        public EfdHeader(byte[] value)
+        {
+            docType = value;
+        }
+
+        /// <summary>
+        /// Builds the header from a parsed container; each child is cast to the type its name
+        /// implies, so a child of the wrong type throws InvalidCastException.
+        /// </summary>
+        public EfdHeader(ContainerElement container)
+        {
+            IDecodedItem[] array = container.GetChildren();
+            for (int i = 0; i < array.Length; i++)
+            {
+                string a = array[i].GetName();
+                if (a.Equals("EBMLVersion"))
+                {
+                    UnsignedElement element = (UnsignedElement)array[i];
+                    ebmlVersion = element.GetUnsigned();
+                }
+                else if (a.Equals("EBMLReadVersion"))
+                {
+                    UnsignedElement element2 = (UnsignedElement)array[i];
+                    ebmlReadVersion = element2.GetUnsigned();
+                }
+                else if (a.Equals("EBMLMaxIDWidth"))
+                {
+                    UnsignedElement element3 = (UnsignedElement)array[i];
+                    ebmlMaxIdWidth = element3.GetUnsigned();
+                }
+                else if (a.Equals("EBMLMaxSizeWidth"))
+                {
+                    UnsignedElement element4 = (UnsignedElement)array[i];
+                    ebmlMaxSizeWidth = element4.GetUnsigned();
+                }
+                else if (a.Equals("DocType"))
+                {
+                    BinaryElement element5 = (BinaryElement)array[i];
+                    try
+                    {
+                        docType = element5.GetValue();
+                    }
+                    catch (IOException)
+                    {
+                    }
+                }
+                else if (a.Equals("DocTypeVersion"))
+                {
+                    UnsignedElement element6 = (UnsignedElement)array[i];
+                    docTypeVersion = element6.GetUnsigned();
+                }
+                else if (a.Equals("DocTypeReadVersion"))
+                {
+                    UnsignedElement element7 = (UnsignedElement)array[i];
+                    docTypeReadVersion = element7.GetUnsigned();
+                }
+                else
+                {
+                    // Any child name outside the seven known fields rejects the whole header.
+                    throw new Exception("invalid element in header");
+                }
+            }
+
+            // DocType is the only mandatory field; the others default, e.g. EBMLMaxSizeWidth to 8.
+            if (docType == null)
+            {
+                throw new Exception("docType not present in EBML");
+            }
+        }
+
+        public byte[] GetDocType()
+        {
+            return docType;
+        }
+
+        public long GetEbmlVersion()
+        {
+            return ebmlVersion;
+        }
+
+        public long GetEbmlReadVersion()
+        {
+            return ebmlReadVersion;
+        }
+
+        public long GetEbmlMaxIdWidth()
+        {
+            return ebmlMaxIdWidth;
+        }
+
+        public long GetEbmlMaxSizeWidth()
+        {
+            return ebmlMaxSizeWidth;
+        }
+
+        public long GetDocTypeVersion()
+        {
+            return docTypeVersion;
+        }
+
+        public long GetDocTypeReadVersion()
+        {
+            return docTypeReadVersion;
+        }
+
+        public void SetEbmlVersion(long value)
+        {
+            ebmlVersion = value;
+        }
+
+        public void SetEbmlReadVersion(long value)
+        {
+            ebmlReadVersion = value;
+        }
+
+        public void SetEbmlMaxIdWidth(long value)
+        {
+            ebmlMaxIdWidth = value;
+        }
+
+        public void SetEbmlMaxSizeWidth(long value)
+        {
+            ebmlMaxSizeWidth = value;
+        }
+
+        public void SetDocTypeVersion(long value)
+        {
+            docTypeVersion = value;
+        }
+
+        public void SetDocTypeReadVersion(long value)
+        {
+            docTypeReadVersion = value;
+        }
+
+        private byte[] docType;
+
+        /// <summary>
+        /// Defaults used when the header leaves a field out.
+        /// </summary>
+        private long ebmlVersion = 1L;
+
+        private long ebmlReadVersion = 1L;
+
+        private long ebmlMaxIdWidth = 4L;
+
+        private long ebmlMaxSizeWidth = 8L;
+
+        private long docTypeVersion = 1L;
+
+        private long docTypeReadVersion = 1L;
+    }
+
+}

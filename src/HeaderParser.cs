@@ -1,0 +1,42 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace EfdReader
+{
+    /// <summary>
+    /// Finds the schema's "declare header { ... }" block and reads its statements into a
+    /// HeaderInfo.
+    /// </summary>
+    public sealed class HeaderParser : IItemLocator
+        {
+            public HeaderParser(HeaderParser2 blocks)
+            {
+                blockParser = blocks;
+            }
+
+            public HeaderInfo FindItem(string source)
+            {
+                Match match = new Regex("declare\\s+header\\s*\\{").Match(source);
+                if (!match.Success)
+                {
+                    throw new Exception("cannot find header declaration");
+                }
+                int index;
+                try
+                {
+                    // The index comes from the match length, not its position, so it is correct
+                    // only when the declaration starts at offset 0.
+                    index = match.Length - 1;
+                }
+                catch (Exception)
+                {
+                    throw new Exception("cannot find header declaration");
+                }
+                string block = blockParser.ExtractBlock(source, index, "header declaration");
+                string[] statements = blockParser.SplitStatements(block);
+                return new HeaderInfo(blockParser.ParseHeaders(statements));
+            }
+
+            private HeaderParser2 blockParser;
+        }
+}

@@ -1,0 +1,69 @@
+using System;
+
+namespace EfdReader
+{
+    public sealed class ParentRequirementApplier
+    {
+        /// <summary>
+        /// Changes definitions in place and returns the same array; it throws if any named parent
+        /// is missing.
+        /// </summary>
+        public ElementDefinition[] ApplyParents(ElementDefinition[] definitions, ParentRequirement[] requirements)
+        {
+            foreach (ParentRequirement requirement in requirements)
+            {
+                this.AttachToParents(definitions, requirement);
+                for (int i = 0; i < requirement.found.Length; i++)
+                {
+                    if (!requirement.found[i])
+                    {
+                        string elementName = requirement.element.GetName();
+                        string parentName = requirement.parentNames[i];
+                        throw new Exception("for element " + elementName + ", parent " + parentName + " not present");
+                    }
+                }
+            }
+            return definitions;
+        }
+
+        private void AttachToParents(ElementDefinition[] definitions, ParentRequirement requirement)
+        {
+            // Every definition with a matching name receives the child, including repeats of the
+            // same name at different depths.
+            foreach (ElementDefinition definition in definitions)
+            {
+                ElementDefinition[] array = definition.GetChildren();
+                if (array != null)
+                {
+                    this.AttachToParents(array, requirement);
+                }
+                // Children are searched before the parent is appended to, so the appended element
+                // is not itself searched in this pass.
+                int num = Array.IndexOf<string>(requirement.parentNames, definition.GetName());
+                if (num >= 0)
+                {
+                    this.AppendChild(definition, requirement.element);
+                    requirement.found[num] = true;
+                }
+            }
+        }
+
+        private void AppendChild(ElementDefinition parent, ElementDefinition child)
+        {
+            ElementDefinition[] array = parent.GetChildren();
+            ElementDefinition[] array2;
+            // A leaf definition with null children gets a new one-element list.
+            if (array == null)
+            {
+                array2 = new ElementDefinition[1];
+            }
+            else
+            {
+                array2 = new ElementDefinition[array.Length + 1];
+                Array.Copy(array, 0, array2, 0, array.Length);
+            }
+            array2[array2.Length - 1] = child;
+            parent.SetChildren(array2);
+        }
+    }
+}

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace EfdReader
+{
+	/// <summary>
+	/// Parses the bracketed property block that may open an element's schema text and records
+	/// parent and level rules for later application.
+	/// </summary>
+	public sealed class PropertyParser
+	{
+		/// <summary>
+		/// Set when parsing starts and reset by a parent or level property.
+		/// </summary>
+		public bool isParsed = false;
+		public void ClearProperties()
+		{
+			parentRequirements.Clear();
+			levelRequirements.Clear();
+			this.isParsed = false;
+		}
+
+		public ParentRequirement[] GetParentRequirements()
+		{
+			return this.parentRequirements.ToArray();
+		}
+
+		public LevelRequirement[] GetLevelRequirements()
+		{
+			return this.levelRequirements.ToArray();
+		}
+
+		/// <summary>
+		/// Returns the text after the property block, trimmed, or the input unchanged when it does
+		/// not start with a bracketed block.
+		/// </summary>
+		public string ParseProperties(ElementDefinition element, string text, int level)
+		{
+			this.isParsed = true;
+			string pattern = "^\\[[\\s\\r\\n]*[a-zA-Z0-9:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]";
+			Regex regex = new Regex(pattern);
+			Match match = regex.Match(text);
+			if (match.Success)
+			{
+				// Strips the brackets and splits on ';'; empty entries such as a trailing ';' are
+				// dropped.
+				string[] array = text.Substring(1, match.Length - 2).Trim().Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 0; i < array.Length; i++)
+				{
+					string[] array2 = array[i].Trim().Split(new char[]
+					{
+						Convert.ToChar(":")
+					});
+					// Each entry must split into exactly one key and one value, so "a:b:c" and "a"
+					// both throw.
+					if (array2.Length == 2)
+					{
+						// Keys match case-insensitively; unknown keys and "def" are skipped
+						// without error.
+						string left = array2[0].ToLower().Trim();
+						string value = array2[1].Trim();
+						if (left.Equals("card"))
+						{
+							this.ParseCardinality(element, value);
+						}
+						else if (!left.Equals("def"))
+						{
+							if (left.Equals("parent"))
+							{
+								this.ParseParent(element, value, level);
+							}
+							else if (left.Equals("level"))
+							{
+								this.ParseLevel(element, value, level);
+							}
+							else if (left.Equals("ordered"))
+							{
+								this.ParseOrdered(element, value);
+							}
+							else if (left.Equals("size"))
+							{
+								this.ParseOrdered(element, value);
+							}
+							else if (left.Equals("range"))
+							{
+								this.ParseOrdered(element, value);
+							}
+						}
+					}
+					else
+					{
+						Exception ex = new Exception("properties do not contain 1 seperator ':'");
+						throw ex;
+					}
+				}
+				return text.Substring(match.Length, text.Length - match.Length).Trim();
+			}
+			return text;
+		}
+        /// <summary>
+        /// Any failure in Cardinality.Parse is rethrown with the offending value in the message.
+        /// </summary>
+        private void ParseCardinality(ElementDefinition element, string value)
+		{
+			try
+			{
+                element.SetCardinality(Cardinality.Parse(value));
+			}
+			catch (System.Exception)
+			{
+				System.Exception ex2 = new System.Exception("property error: unrecognized cardinality " + value);
+				throw ex2;
+			}
+		}
+		/// <summary>
+		/// Parent names are comma separated, and each must start with a letter or underscore.
+		/// </summary>
+		private void ParseParent(ElementDefinition element, string value, int level)
+		{
+			// Level 0 is the base element; nested elements reject this property.
+			if (level != 0)
+			{
+				System.Exception ex = new System.Exception("property error: parent option can only be specified as a base element");
+				throw ex;
+			}
+			Regex regex = new Regex("^[A-Za-z_][A-Za-z0-9_]*");
+			string[] array = value.Split(new char[]
+			{
+				Convert.ToChar(",")
+			});
+			string[] array2 = new string[array.Length];
+			for (int i = 0; i < array.Length; i++)
+			{
+				string text = array[i].Trim();
+				// The pattern is anchored only at the start, so a name like "a-b" still matches
+				// its leading "a".
+				if (regex.Match(text).Success)
+				{
+					array2[i] = text;
+				}
+				else
+				{
+					Exception ex2 = new System.Exception("property error: parent value '" + text + "' not valid");
+					throw ex2;
+				}
+			}
+			ParentRequirement item = new ParentRequirement(element, array2);
+			this.parentRequirements.Add(item);
+			this.isParsed = false;
+		}
+
+		/// <summary>
+		/// Levels are comma separated integers; any entry int.Parse rejects, including an empty
+		/// one, throws.
+		/// </summary>
+		private void ParseLevel(ElementDefinition element, string value, int level)
+		{
+			if (level != 0)
+			{
+				Exception ex = new System.Exception("property error: level property can only be specified as a base element");
+				throw ex;
+			}
+			string[] array = value.Split(new char[]
+			{
+				Convert.ToChar(",")
+			});
+			int[] array2 = new int[array.Length];
+			for (int i = 0; i < array.Length; i++)
+			{
+				string s = array[i].Trim();
+				int num;
+				try
+				{
+					num = int.Parse(s);
+				}
+				catch (Exception)
+				{
+                    throw new Exception("property error: level value '" + s + "' not valid");
+                }
+				array2[i] = num;
+			}
+			LevelRequirement item = new LevelRequirement(element, array2);
+			this.levelRequirements.Add(item);
+			this.isParsed = false;
+		}
+
+		/// <summary>
+		/// Accepts only YES or NO, case-insensitive, and only on container elements.
+		/// </summary>
+		private void ParseOrdered(ElementDefinition element, string value)
+		{
+		    if (element.GetElementType() != ElementType.Container)
+		    {
+                throw new Exception("property error: ordered property can only be specified for container element");
+            }
+		    string lower = value.ToLower();
+		    if (lower.Equals("yes"))
+		    {
+		        element.SetIncluded(true);
+		        return;
+		    }
+		    if (lower.Equals("no"))
+		    {
+		        element.SetIncluded(false);
+		        return;
+		    }
+		    throw new Exception("property error: ordered property value can only be \"YES\" or \"NO\"");
+        }
+
+		private System.Collections.Generic.List<ParentRequirement> parentRequirements = new System.Collections.Generic.List<ParentRequirement>();
+
+		private System.Collections.Generic.List<LevelRequirement> levelRequirements = new System.Collections.Generic.List<LevelRequirement>();
+	}
+}

@@ -1,0 +1,99 @@
+using System.IO;
+namespace EfdReader
+{
+public sealed class UnknownElement : IDecodedItem
+{
+	private long id;
+
+	private byte[] data;
+
+	private bool dirty;
+
+	private bool enabled;
+
+	private bool visible;
+
+	public UnknownElement(long id, byte[] data)
+	{
+		this.id = id;
+		this.data = data;
+		this.dirty = false;
+		this.enabled = true;
+		this.visible = true;
+	}
+
+	public long Id()
+	{
+		return this.id;
+	}
+
+	public string Name()
+	{
+		return "~unknown~";
+	}
+
+	public ElementType Kind()
+	{
+		return ElementType.Unknown;
+	}
+
+	public byte[] GetData()
+	{
+		return this.data;
+	}
+
+	public void WriteTo(Stream stream)
+	{
+		byte[] array = VarIntCodec.EncodeMinimalBytes(this.id);
+		stream.Write(array, 0, array.Length);
+		byte[] array2 = VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8);
+		stream.Write(array2, 0, array2.Length);
+		stream.Write(this.data, 0, this.data.Length);
+	}
+
+	public long GetSize()
+	{
+		return (long)VarIntCodec.EncodeMinimalBytes(this.id).Length + (long)VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8).Length + (long)this.data.Length;
+	}
+
+	public void SetDirty(bool value)
+	{
+		this.dirty = value;
+	}
+
+	public bool IsDirty()
+	{
+		return this.dirty;
+	}
+
+	public void SetEnabled(bool value)
+	{
+		this.enabled = value;
+	}
+
+	public bool IsEnabled()
+	{
+		return this.enabled;
+	}
+
+	public void SetVisible(bool value)
+	{
+		this.visible = value;
+	}
+
+	public bool IsVisible()
+	{
+		return this.visible;
+	}
+
+	public void Validate()
+	{
+	}
+
+	public string DescribeId()
+	{
+		string text = this.id.ToString("X4");
+		return "unknown element id: " + text;
+	}
+}
+}

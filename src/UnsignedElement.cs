@@ -1,0 +1,46 @@
+using System;
+namespace EfdReader
+{
+
+public sealed class UnsignedElement : ElementBase
+{
+	public UnsignedElement(ChangeLog changeLog, ElementDefinition definition, byte[] data) : base(changeLog, definition)
+	{
+		this.data = data;
+	}
+
+	public UnsignedElement(ChangeLog changeLog, ElementDefinition definition, long value) : base(changeLog, definition)
+	{
+		this.SetUnsigned(value);
+	}
+
+	public UnsignedElement(ChangeLog changeLog, string name, long id, long value) : base(changeLog, name, id, ElementType.Unsigned)
+	{
+		this.SetUnsigned(value);
+	}
+
+	public long GetUnsigned()
+	{
+		long num = 0L;
+		for (int i = 0; i < this.data.Length; i++)
+		{
+			num = (num << 8 | (long)this.data[i] & 255L);
+		}
+		return num;
+	}
+
+	public void SetUnsigned(long value)
+	{
+		if (value < 0L)
+		{
+			throw new Exception("set value is not unsigned value");
+		}
+		long num = this.GetUnsigned();
+		if (value != num)
+		{
+			this.data = VarIntCodec.EncodeMinimalBytes(value);
+			base.RecordChange(new UnsignedChangeRecord(this, num, value));
+		}
+	}
+}
+}
