@@ -32,7 +32,7 @@ public sealed class ChildOrderChange : IRecordSource
 
 	public ChangeKind FetchRecord()
 	{
-		return ChangeKind.ChildrenReordered;
+		return ChangeKind.Reorder;
 	}
 
 	public string GetLabel()

@@ -24,9 +24,8 @@ namespace EfdReader
                 int index;
                 try
                 {
-                    // The index comes from the match length, not its position, so it is correct
-                    // only when the declaration starts at offset 0.
-                    index = match.Length - 1;
+                    // The match ends on the block's "{".
+                    index = match.Index + match.Length - 1;
                 }
                 catch (Exception)
                 {

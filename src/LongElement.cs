@@ -12,7 +12,7 @@ public sealed class LongElement : ElementBase
 		this.SetLong(value);
 	}
 
-	public LongElement(ChangeLog changeLog, string name, long id, long value) : base(changeLog, name, id, ElementType.Integer)
+	public LongElement(ChangeLog changeLog, string name, long id, long value) : base(changeLog, name, id, ElementType.SignedInteger)
 	{
 		this.SetLong(value);
 	}

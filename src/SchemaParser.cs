@@ -33,9 +33,8 @@ namespace EfdReader
                 int num;
                 try
                 {
-                    // Points one character before the match, at the whitespace or character
-                    // preceding "define".
-                    num = match.Index - 1;
+                    // The match ends on the block's "{".
+                    num = match.Index + match.Length - 1;
                 }
                 catch (Exception)
                 {

@@ -32,7 +32,7 @@ public sealed class StringChangeRecord : IRecordSource
 
 	public ChangeKind FetchRecord()
 	{
-		return ChangeKind.StringValueChanged;
+		return ChangeKind.StringValue;
 	}
 
 	public string GetLabel()

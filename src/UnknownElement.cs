@@ -22,17 +22,17 @@ public sealed class UnknownElement : IDecodedItem
 		this.visible = true;
 	}
 
-	public long Id()
+	public long GetId()
 	{
 		return this.id;
 	}
 
-	public string Name()
+	public string GetName()
 	{
 		return "~unknown~";
 	}
 
-	public ElementType Kind()
+	public ElementType GetElementType()
 	{
 		return ElementType.Unknown;
 	}
@@ -51,9 +51,16 @@ public sealed class UnknownElement : IDecodedItem
 		stream.Write(this.data, 0, this.data.Length);
 	}
 
-	public long GetSize()
+	public long GetEncodedLength()
 	{
 		return (long)VarIntCodec.EncodeMinimalBytes(this.id).Length + (long)VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8).Length + (long)this.data.Length;
+	}
+
+	/// <summary>
+	/// An unknown element keeps no change log, so there is nothing to detach.
+	/// </summary>
+	public void DetachChangeLog()
+	{
 	}
 
 	public void SetDirty(bool value)

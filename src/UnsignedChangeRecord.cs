@@ -33,7 +33,7 @@ public sealed class UnsignedChangeRecord : IRecordSource
 
 	public ChangeKind FetchRecord()
 	{
-		return ChangeKind.UnsignedValueChanged;
+		return ChangeKind.UnsignedIntegerValue;
 	}
 
 	public string GetLabel()

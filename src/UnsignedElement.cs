@@ -14,7 +14,7 @@ public sealed class UnsignedElement : ElementBase
 		this.SetUnsigned(value);
 	}
 
-	public UnsignedElement(ChangeLog changeLog, string name, long id, long value) : base(changeLog, name, id, ElementType.Unsigned)
+	public UnsignedElement(ChangeLog changeLog, string name, long id, long value) : base(changeLog, name, id, ElementType.UnsignedInteger)
 	{
 		this.SetUnsigned(value);
 	}
