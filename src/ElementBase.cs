@@ -18,14 +18,8 @@ namespace EfdReader
                 trackingChanges = true;
             }
 
-            /// <summary>
-            /// This overload leaves data null and persistent, editable and trackingChanges false,
-            /// so WriteTo and GetEncodedLength fail until a subclass assigns data.
-            /// </summary>
-            public ElementBase(ChangeLog log, string name, long id, ElementType type)
+            public ElementBase(ChangeLog log, string name, long id, ElementType type) : this(log, new ElementDefinition(name, id, type))
             {
-                changeLog = log;
-                definition = new ElementDefinition(name, id, type);
             }
 
             public ElementDefinition GetDefinition()

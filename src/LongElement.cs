@@ -17,13 +17,40 @@ public sealed class LongElement : ElementBase
 		this.SetLong(value);
 	}
 
+	/// <summary>
+	/// Reads the big-endian two's complement bytes; no bytes read 0.
+	/// </summary>
 	public long GetLong()
 	{
-		return 0L;
+		long num = 0L;
+		for (int i = 0; i < this.data.Length; i++)
+		{
+			num = (i == 0 ? (long)(sbyte)this.data[0] : num << 8 | (long)this.data[i] & 255L);
+		}
+		return num;
 	}
 
+	/// <summary>
+	/// Stores the fewest bytes whose sign reads back the value, e.g. 128 as 00 80 and -1 as FF.
+	/// </summary>
 	public void SetLong(long value)
 	{
+		long num = this.GetLong();
+		if (value != num)
+		{
+			int length = 1;
+			while (length < 8 && value >> 8 * length - 1 != 0L && value >> 8 * length - 1 != -1L)
+			{
+				length++;
+			}
+			byte[] array = new byte[length];
+			for (int i = 0; i < length; i++)
+			{
+				array[i] = (byte)(value >> 8 * (length - i - 1) & 255L);
+			}
+			this.data = array;
+			base.RecordChange(new LongChangeRecord(this, num, value));
+		}
 	}
 }
 }

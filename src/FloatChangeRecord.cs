@@ -1,0 +1,29 @@
+namespace EfdReader
+{
+
+public sealed class FloatChangeRecord : IRecordSource
+{
+	private IDecodedItem element;
+
+	private double oldValue;
+
+	private double newValue;
+
+	public FloatChangeRecord(IDecodedItem element, double oldValue, double newValue)
+	{
+		this.element = element;
+		this.oldValue = oldValue;
+		this.newValue = newValue;
+	}
+
+	public ChangeKind FetchRecord()
+	{
+		return ChangeKind.FloatValue;
+	}
+
+	public string GetLabel()
+	{
+		return "FloatElement " + this.element.GetName() + " value changed from " + this.oldValue.ToString() + " to " + this.newValue.ToString();
+	}
+}
+}
