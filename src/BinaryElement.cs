@@ -19,7 +19,7 @@ namespace EfdReader
                 SetValue(value);
             }
 
-            public byte[] GetValue()
+            public virtual byte[] GetValue()
             {
                 return data;
             }

@@ -29,12 +29,11 @@ namespace EfdReader
         }
 
         /// <summary>
-        /// The parameter means "recording", so passing true resumes recording and false suspends
-        /// it.
+        /// Passing true suspends recording and false resumes it.
         /// </summary>
-        public void SetSuspended(bool recording)
+        public void SetSuspended(bool value)
         {
-            suspended = !recording;
+            suspended = value;
         }
 
         private bool suspended;

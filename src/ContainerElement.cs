@@ -249,7 +249,7 @@ namespace EfdReader
         /// Writes the id, then the content size, then each child in order; the size comes from
         /// GetEncodedLength and must match the bytes the children actually write.
         /// </summary>
-        public void WriteTo2(Stream stream)
+        public override void WriteTo(Stream stream)
         {
             byte[] array = VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId());
             stream.Write(array, 0, array.Length);
@@ -261,7 +261,7 @@ namespace EfdReader
             }
         }
 
-        public long GetSize()
+        public override long GetEncodedLength()
         {
             long num = (long)VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId()).Length;
             long num2 = this.GetContentSize();

@@ -18,16 +18,13 @@ namespace EfdReader
             this.root.GetDefinition().SetChildren(schema.GetElements());
         }
 
-        /// <summary>
-        /// Unlike the named constructor, this one leaves the root without schema children, so
-        /// GetAllowedChildren finds nothing and an ordered InsertChild throws.
-        /// </summary>
         public DocumentContext(IDecodedItem[] elements, ElementSchema schema, ChangeLog changeLog)
         {
             this.name = null;
             this.schema = schema;
             this.changeLog = changeLog;
             this.root = new ContainerElement(changeLog, "root", 0L, elements);
+            this.root.GetDefinition().SetChildren(schema.GetElements());
         }
         public string GetName()
         {

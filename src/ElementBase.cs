@@ -51,7 +51,7 @@ namespace EfdReader
             /// Writes the element as id, then size, then payload; the size is always encoded in 8
             /// bytes rather than the minimal width.
             /// </summary>
-            public void WriteTo(Stream stream)
+            public virtual void WriteTo(Stream stream)
             {
                 byte[] array = VarIntCodec.EncodeMinimalBytes(definition.GetId());
                 stream.Write(array, 0, array.Length);
@@ -60,7 +60,7 @@ namespace EfdReader
                 stream.Write(data, 0, data.Length);
             }
 
-            public long GetEncodedLength()
+            public virtual long GetEncodedLength()
             {
                 // Must stay in step with WriteTo: minimal id bytes plus the 8-byte size plus the
                 // payload, e.g. a 2-byte id and 5 data bytes give 2 + 8 + 5 = 15.

@@ -9,10 +9,6 @@ namespace EfdReader
     /// </summary>
     public sealed class FileBinaryElement : BinaryElement
         {
-            /// <summary>
-            /// The base data is null, so base members that read data, such as GetValue and
-            /// GetEncodedLength, do not reflect the file contents.
-            /// </summary>
             public FileBinaryElement(ChangeLog log, ElementDefinition elementDefinition, string path, long dataOffset, long dataLength) : base(log, elementDefinition, null)
             {
                 filePath = path;
@@ -24,6 +20,11 @@ namespace EfdReader
                 {
                     instanceSeed = new Random((int)DateTime.UtcNow.Ticks).Next();
                 }
+            }
+
+            public override byte[] GetValue()
+            {
+                return ReadAll();
             }
 
             public byte[] ReadAll()
@@ -149,9 +150,36 @@ namespace EfdReader
             /// Uses the file-backed length in place of the in-memory data, e.g. 1-byte id + 8 + 100
             /// = 109.
             /// </summary>
-            public long GetEncodedLength2()
+            public override long GetEncodedLength()
             {
                 return (long)(VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized(length, 8).Length) + length;
+            }
+
+            /// <summary>
+            /// Writes the id and 8-byte size, then copies the payload from the file in pieces, so
+            /// it is never held in memory whole.
+            /// </summary>
+            public override void WriteTo(Stream stream)
+            {
+                byte[] array = VarIntCodec.EncodeMinimalBytes(definition.GetId());
+                stream.Write(array, 0, array.Length);
+                byte[] array2 = VarIntCodec.EncodeVarIntSized(length, 8);
+                stream.Write(array2, 0, array2.Length);
+                byte[] buffer = new byte[65536];
+                try
+                {
+                    OpenRead();
+                    for (long left = length; left > 0L; left -= buffer.Length)
+                    {
+                        int count = (int)Math.Min((long)buffer.Length, left);
+                        ReadInto(buffer, count);
+                        stream.Write(buffer, 0, count);
+                    }
+                }
+                finally
+                {
+                    CloseRead();
+                }
             }
 
             private void Skip(FileStream stream, long count)

@@ -36,7 +36,7 @@ namespace EfdReader
 		}
 		public string GetLabel()
 		{
-			return "Element " + this.child.GetName() + " with type " + this.child.GetElementType() + " and value " + this.DescribeValue(this.child) + " inserted into element " + this.container.GetName();
+			return "Element " + this.child.GetName() + " with type " + this.child.GetElementType().GetLabel() + " and value " + this.DescribeValue(this.child) + " inserted into element " + this.container.GetName();
 		}
 
         /// <summary>
