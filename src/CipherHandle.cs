@@ -91,8 +91,8 @@ namespace EfdReader
         private struct CipherInfo
         {
             public int version;
-            public int keyLength;
             public int blockSize;
+            public int keyLength;
             public int ivLength;
             public uint flags;
             public IntPtr initFunction;
