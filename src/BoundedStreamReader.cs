@@ -47,7 +47,10 @@ public sealed class BoundedStreamReader
 		{
 			throw new IOException("exceeded inputstream reading bytearray at file position 0x" + this.GetFilePosition().ToString("X4") + " reading length " + buffer.Length.ToString());
 		}
-		this.BaseStream.Read(buffer, 0, buffer.Length);
+		if (this.BaseStream.Read(buffer, 0, buffer.Length) < buffer.Length)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		this.currentPosition += (long)buffer.Length;
 	}
 
@@ -61,7 +64,10 @@ public sealed class BoundedStreamReader
 		{
 			throw new IOException("will exceed byte array when reading inputstream with provided offset and length");
 		}
-		this.BaseStream.Read(buffer, offset, count);
+		if (this.BaseStream.Read(buffer, offset, count) < count)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		this.currentPosition += (long)count;
 	}
 

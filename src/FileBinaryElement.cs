@@ -119,10 +119,10 @@ namespace EfdReader
                     {
                         writeStream.Close();
                     }
-                    catch (IOException)
+                    finally
                     {
+                        writeStream = null;
                     }
-                    writeStream = null;
                 }
             }
 

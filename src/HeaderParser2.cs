@@ -57,7 +57,7 @@ public sealed class HeaderParser2
 
 	public string[] SplitStatements(string text)
 	{
-		char[] array = "[;\r\n]+".ToCharArray();
+		char[] array = ";\r\n".ToCharArray();
 		string[] array2 = text.Split(array, StringSplitOptions.RemoveEmptyEntries);
 		List<string> list = new List<string>();
 		for (int i = 0; i < array2.Length; i++)
@@ -76,7 +76,7 @@ public sealed class HeaderParser2
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		for (int i = 0; i < statements.Length; i++)
 		{
-			string[] array = statements[i].Split(":=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			string[] array = statements[i].Split(new string[] { ":=" }, StringSplitOptions.RemoveEmptyEntries);
 			if (array.Length >= 2)
 			{
 				if (array.Length <= 2)

@@ -39,7 +39,7 @@ namespace EfdReader
 		public string ParseProperties(ElementDefinition element, string text, int level)
 		{
 			this.isParsed = true;
-			string pattern = "^\\[[\\s\\r\\n]*[a-zA-Z0-9:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]";
+			string pattern = "^\\[[\\s\\r\\n]*[a-zA-Z0-9_:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]";
 			Regex regex = new Regex(pattern);
 			Match match = regex.Match(text);
 			if (match.Success)
@@ -81,11 +81,11 @@ namespace EfdReader
 							}
 							else if (left.Equals("size"))
 							{
-								this.ParseOrdered(element, value);
+								// No definition member holds a size, so it is skipped like def.
 							}
 							else if (left.Equals("range"))
 							{
-								this.ParseOrdered(element, value);
+								// No definition member holds a range, so it is skipped like def.
 							}
 						}
 					}

@@ -8,6 +8,10 @@ public sealed class VarIntCodec
 	public static long ReadVarIntMasked(FileStream stream, bool keepMarker)
 	{
 		int first = stream.ReadByte();
+		if (first < 0)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		int length = 0;
 		while (length < 8 && (first & (128 >> length)) == 0)
 		{
@@ -22,6 +26,10 @@ public sealed class VarIntCodec
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
+			if (next < 0)
+			{
+				throw new EndOfStreamException("unexpected end-of-inputstream reached");
+			}
 			value = (value << 8 | (long)next);
 		}
 		return value;
@@ -30,6 +38,10 @@ public sealed class VarIntCodec
 	public static long ReadEncryptedBoundedVarInt(IntPtr context, CipherHandle cipher, BoundedStreamReader reader, bool keepMarker, bool encrypted)
 	{
 		int first = reader.ReadByte();
+		if (first < 0)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		if (encrypted)
 		{
 			byte[] input = new byte[]
@@ -49,13 +61,17 @@ public sealed class VarIntCodec
 		}
 		if (length >= 8)
 		{
-			return 0L;
+			throw new Exception("not a valid variable sized number");
 		}
 		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
 		long value = (long)(first & (keepMarker ? 255 : mask));
 		for (int i = 0; i < length; i++)
 		{
 			int next = reader.ReadByte();
+			if (next < 0)
+			{
+				throw new EndOfStreamException("unexpected end-of-inputstream reached");
+			}
 			if (encrypted)
 			{
 				byte[] nextInput = new byte[]
@@ -75,6 +91,10 @@ public sealed class VarIntCodec
 	public static long ReadEncryptedVarInt(IntPtr context, CipherHandle cipher, FileStream stream, bool keepMarker, bool encrypted)
 	{
 		int first = stream.ReadByte();
+		if (first < 0)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		if (encrypted)
 		{
 			byte[] input = new byte[]
@@ -94,13 +114,17 @@ public sealed class VarIntCodec
 		}
 		if (length >= 8)
 		{
-			return 0L;
+			throw new Exception("not a valid variable sized number");
 		}
 		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
 		long value = (long)(first & (keepMarker ? 255 : mask));
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
+			if (next < 0)
+			{
+				throw new EndOfStreamException("unexpected end-of-inputstream reached");
+			}
 			if (encrypted)
 			{
 				byte[] nextInput = new byte[]
@@ -120,6 +144,10 @@ public sealed class VarIntCodec
 	public static long ReadEncryptedVarIntFromMemory(IntPtr context, CipherHandle cipher, MemoryStream stream, bool keepMarker, bool encrypted)
 	{
 		int first = stream.ReadByte();
+		if (first < 0)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		if (encrypted)
 		{
 			byte[] input = new byte[]
@@ -139,13 +167,17 @@ public sealed class VarIntCodec
 		}
 		if (length >= 8)
 		{
-			return 0L;
+			throw new Exception("not a valid variable sized number");
 		}
 		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
 		long value = (long)(first & (keepMarker ? 255 : mask));
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
+			if (next < 0)
+			{
+				throw new EndOfStreamException("unexpected end-of-inputstream reached");
+			}
 			if (encrypted)
 			{
 				byte[] nextInput = new byte[]
@@ -165,6 +197,10 @@ public sealed class VarIntCodec
 	public static long ReadBoundedVarIntMasked(BoundedStreamReader reader, bool keepMarker)
 	{
 		int first = reader.GetStream().ReadByte();
+		if (first < 0)
+		{
+			throw new EndOfStreamException("unexpected end-of-inputstream reached");
+		}
 		reader.SetMark(reader.GetStream().Position);
 		int length = 0;
 		while (length < 8 && (first & (128 >> length)) == 0)
@@ -180,6 +216,10 @@ public sealed class VarIntCodec
 		for (int i = 0; i < length; i++)
 		{
 			int next = reader.GetStream().ReadByte();
+			if (next < 0)
+			{
+				throw new EndOfStreamException("unexpected end-of-inputstream reached");
+			}
 			reader.SetMark(reader.GetStream().Position);
 			value = (value << 8 | (long)next);
 		}

@@ -64,6 +64,20 @@ namespace EfdReader.Tests
             Assert.Same(ElementType.String, schema.GetElement("Note").GetElementType());
         }
 
+        [Fact]
+        public void ReadDocumentTextSkipsSizeAndRangeAndTakesUnderscoredParents()
+        {
+            ElementSchema schema = DocumentLoader.CreateDefault().ReadDocumentText(Header + @"
+define elements {
+	Page_Set := 4001 container [ card:*; size:8; ] {
+		Page := 4002 uint [ card:*; range:1; ]
+	}
+	Note := 4003 string [ parent:Page_Set; card:?; ]
+}");
+
+            Assert.Equal(new[] { "Page", "Note" }, Array.ConvertAll(schema.GetElement("Page_Set").GetChildren(), d => d.GetName()));
+        }
+
         [Theory]
         [InlineData("define elements {\n\tTitle := 4001 string [ card:1; ]\n}", "cannot find header declaration")]
         [InlineData(Header + "\ndefine elements {\n\tTitle := 4001 string [ card:2; ]\n}", "property error: unrecognized cardinality 2")]
