@@ -11,7 +11,7 @@ namespace EfdReader
 			this.itemFinder = itemFinder;
 		}
 		/// <summary>
-		/// Wires the standard parsers; the same HeaderParser2 instance is shared by the header
+		/// Wires the standard parsers; the same BlockParser instance is shared by the header
 		/// parser and the schema parser.
 		/// </summary>
 		public static DocumentLoader CreateDefault()
@@ -20,7 +20,7 @@ namespace EfdReader
 			IdParser idParser = new IdParser();
 			TypeParser typeParser = new TypeParser();
 			PropertyParser propertyParser = new PropertyParser();
-			HeaderParser2 blockParser = new HeaderParser2();
+			BlockParser blockParser = new BlockParser();
 			LevelRequirementApplier levelApplier = new LevelRequirementApplier();
 			ParentRequirementApplier parentApplier = new ParentRequirementApplier();
 			HeaderParser headerParser = new HeaderParser(blockParser);

@@ -9,7 +9,7 @@ namespace EfdReader
     /// </summary>
     public sealed class HeaderParser : IItemLocator
         {
-            public HeaderParser(HeaderParser2 blocks)
+            public HeaderParser(BlockParser blocks)
             {
                 blockParser = blocks;
             }
@@ -36,6 +36,6 @@ namespace EfdReader
                 return new HeaderInfo(blockParser.ParseHeaders(statements));
             }
 
-            private HeaderParser2 blockParser;
+            private BlockParser blockParser;
         }
 }

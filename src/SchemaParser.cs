@@ -9,7 +9,7 @@ namespace EfdReader
     /// </summary>
     public sealed class SchemaParser : IItemFinder
         {
-            public SchemaParser(NameParser names, IdParser ids, TypeParser types, PropertyParser properties, HeaderParser2 blocks, LevelRequirementApplier levels, ParentRequirementApplier parents)
+            public SchemaParser(NameParser names, IdParser ids, TypeParser types, PropertyParser properties, BlockParser blocks, LevelRequirementApplier levels, ParentRequirementApplier parents)
             {
                 nameParser = names;
                 idParser = ids;
@@ -97,7 +97,7 @@ namespace EfdReader
 
             private PropertyParser propertyParser;
 
-            private HeaderParser2 blockParser;
+            private BlockParser blockParser;
 
             private LevelRequirementApplier levelApplier;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace EfdReader
 {
 
-public sealed class HeaderParser2
+public sealed class BlockParser
 {
 	public string ExtractBlock(string text, int startIndex, string blockName)
 	{
