@@ -29,7 +29,7 @@ namespace EfdReader
             return newValue;
         }
 
-        public ChangeKind FetchRecord()
+        public ChangeKind GetKind()
         {
             return ChangeKind.BinaryValue;
         }

@@ -30,7 +30,7 @@ public sealed class ChildOrderChange : IRecordSource
 		return this.reorderedChildren;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.Reorder;
 	}

@@ -95,7 +95,7 @@ namespace EfdReader
         public int InsertChild(IDecodedItem child)
         {
             int length = this.children.Length;
-            if (this.GetDefinition().IsIncluded())
+            if (this.GetDefinition().IsOrdered())
             {
                 ElementDefinition[] array = this.GetDefinition().GetChildren();
                 int num = -1;
@@ -268,7 +268,7 @@ namespace EfdReader
             return num + (long)VarIntCodec.EncodeVarIntSized(num2, 8).Length + num2;
         }
 
-        public void UpdateSizes()
+        public void DetachChangeLogs()
         {
             this.DetachChangeLog();
             for (int i = 0; i < this.children.Length; i++)

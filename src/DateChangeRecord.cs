@@ -17,7 +17,7 @@ public sealed class DateChangeRecord : IRecordSource
 		this.newValue = newValue;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.DateValue;
 	}

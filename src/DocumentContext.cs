@@ -38,11 +38,11 @@ namespace EfdReader
         {
             return this.root;
         }
-        public ElementSchema GetDocument()
+        public ElementSchema GetSchema()
         {
             return this.schema;
         }
-        public IRecordSource[] GetElementTypes()
+        public IRecordSource[] GetChanges()
         {
             return this.changeLog.ToArray();
         }
@@ -53,7 +53,7 @@ namespace EfdReader
         {
             this.changeLog.Clear();
         }
-        public ChangeLog GetStream()
+        public ChangeLog GetChangeLog()
         {
             return this.changeLog;
         }

@@ -104,14 +104,14 @@ namespace EfdReader
             children = value;
         }
 
-        public bool IsIncluded()
+        public bool IsOrdered()
         {
-            return included;
+            return ordered;
         }
 
-        public void SetIncluded(bool value)
+        public void SetOrdered(bool value)
         {
-            included = value;
+            ordered = value;
         }
 
         public string GetLabel()
@@ -154,6 +154,6 @@ namespace EfdReader
         /// <summary>
         /// True unless the schema parser sets otherwise.
         /// </summary>
-        private bool included = true;
+        private bool ordered = true;
     }
 }

@@ -28,7 +28,7 @@ namespace EfdReader
             return index;
         }
 
-        public ChangeKind FetchRecord()
+        public ChangeKind GetKind()
         {
             return ChangeKind.Delete;
         }

@@ -126,7 +126,7 @@ namespace EfdReader
                 }
             }
 
-            public long GetLength2()
+            public long GetDataLength()
             {
                 return length;
             }

@@ -16,7 +16,7 @@ public sealed class FloatChangeRecord : IRecordSource
 		this.newValue = newValue;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.FloatValue;
 	}

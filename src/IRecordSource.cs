@@ -5,7 +5,7 @@ namespace EfdReader
     /// </summary>
     public interface IRecordSource
     {
-        ChangeKind FetchRecord();
+        ChangeKind GetKind();
 
         string GetLabel();
     }

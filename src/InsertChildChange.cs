@@ -30,7 +30,7 @@ namespace EfdReader
 		{
 			return this.index;
 		}
-		public ChangeKind FetchRecord()
+		public ChangeKind GetKind()
 		{
 			return ChangeKind.Insert;
 		}

@@ -16,7 +16,7 @@ public sealed class LongChangeRecord : IRecordSource
 		this.newValue = newValue;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.SignedIntegerValue;
 	}

@@ -12,14 +12,15 @@ namespace EfdReader
 	public sealed class PropertyParser
 	{
 		/// <summary>
-		/// Set when parsing starts and reset by a parent or level property.
+		/// Set when parsing starts; a parent or level property resets it, as such an element is placed
+		/// by its rule rather than in the block where it is written.
 		/// </summary>
-		public bool isParsed = false;
+		public bool staysInBlock = false;
 		public void ClearProperties()
 		{
 			parentRequirements.Clear();
 			levelRequirements.Clear();
-			this.isParsed = false;
+			this.staysInBlock = false;
 		}
 
 		public ParentRequirement[] GetParentRequirements()
@@ -38,7 +39,7 @@ namespace EfdReader
 		/// </summary>
 		public string ParseProperties(ElementDefinition element, string text, int level)
 		{
-			this.isParsed = true;
+			this.staysInBlock = true;
 			string pattern = "^\\[[\\s\\r\\n]*[a-zA-Z0-9_:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]";
 			Regex regex = new Regex(pattern);
 			Match match = regex.Match(text);
@@ -148,7 +149,7 @@ namespace EfdReader
 			}
 			ParentRequirement item = new ParentRequirement(element, array2);
 			this.parentRequirements.Add(item);
-			this.isParsed = false;
+			this.staysInBlock = false;
 		}
 
 		/// <summary>
@@ -183,7 +184,7 @@ namespace EfdReader
 			}
 			LevelRequirement item = new LevelRequirement(element, array2);
 			this.levelRequirements.Add(item);
-			this.isParsed = false;
+			this.staysInBlock = false;
 		}
 
 		/// <summary>
@@ -198,12 +199,12 @@ namespace EfdReader
 		    string lower = value.ToLower();
 		    if (lower.Equals("yes"))
 		    {
-		        element.SetIncluded(true);
+		        element.SetOrdered(true);
 		        return;
 		    }
 		    if (lower.Equals("no"))
 		    {
-		        element.SetIncluded(false);
+		        element.SetOrdered(false);
 		        return;
 		    }
 		    throw new Exception("property error: ordered property value can only be \"YES\" or \"NO\"");

@@ -65,7 +65,7 @@ namespace EfdReader
                     text = propertyParser.ParseProperties(definition, text, level);
                     // The flag is read right after properties are parsed, before a nested
                     // ParseBlock changes it.
-                    bool include = propertyParser.isParsed;
+                    bool include = propertyParser.staysInBlock;
                     if (text.StartsWith("{"))
                     {
                         if (definition.GetElementType() != ElementType.Container)

@@ -30,7 +30,7 @@ public sealed class StringChangeRecord : IRecordSource
 		return this.newValue;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.StringValue;
 	}

@@ -31,7 +31,7 @@ public sealed class UnsignedChangeRecord : IRecordSource
 		return this.newValue;
 	}
 
-	public ChangeKind FetchRecord()
+	public ChangeKind GetKind()
 	{
 		return ChangeKind.UnsignedIntegerValue;
 	}

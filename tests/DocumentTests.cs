@@ -126,20 +126,20 @@ namespace EfdReader.Tests
             root.Reorder(new[] { 1, 0 });
             root.RemoveChild(description);
 
-            IRecordSource[] changes = this.document.GetElementTypes();
-            Assert.Equal(new[] { ChangeKind.Insert, ChangeKind.Insert, ChangeKind.Reorder, ChangeKind.Delete }, Array.ConvertAll(changes, c => c.FetchRecord()));
+            IRecordSource[] changes = this.document.GetChanges();
+            Assert.Equal(new[] { ChangeKind.Insert, ChangeKind.Insert, ChangeKind.Reorder, ChangeKind.Delete }, Array.ConvertAll(changes, c => c.GetKind()));
             Assert.Equal("Element Description with type String and value hello inserted into element root", changes[0].GetLabel());
             Assert.Equal("Children of element root reordered to 1,0", changes[2].GetLabel());
             Assert.Equal("Element Description deleted from element root", changes[3].GetLabel());
 
             this.document.Flush();
-            Assert.Empty(this.document.GetElementTypes());
+            Assert.Empty(this.document.GetChanges());
             this.log.SetSuspended(true);
             root.InsertChild(description);
-            Assert.Empty(this.document.GetElementTypes());
+            Assert.Empty(this.document.GetChanges());
             this.log.SetSuspended(false);
             root.RemoveChild(description);
-            Assert.Single(this.document.GetElementTypes());
+            Assert.Single(this.document.GetChanges());
         }
 
         [Fact]

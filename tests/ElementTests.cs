@@ -21,7 +21,7 @@ namespace EfdReader.Tests
         private void AssertOneChange(ChangeKind kind, string label)
         {
             IRecordSource change = Assert.Single(this.log.ToArray());
-            Assert.Same(kind, change.FetchRecord());
+            Assert.Same(kind, change.GetKind());
             Assert.Equal(label, change.GetLabel());
         }
 

@@ -43,12 +43,12 @@ namespace EfdReader.Tests
             Assert.Equal(0x4002L, chapter.GetId());
             Assert.Same(ElementType.Container, chapter.GetElementType());
             Assert.Same(Cardinality.OneOrMore, chapter.GetCardinality());
-            Assert.False(chapter.IsIncluded());
+            Assert.False(chapter.IsOrdered());
             Assert.Equal(new[] { "Page", "Section", "Tag" }, Array.ConvertAll(chapter.GetChildren(), d => d.GetName()));
             Assert.Same(Cardinality.ZeroOrMore, chapter.FindChild("Page").GetCardinality());
             ElementDefinition section = chapter.FindChild("Section");
             Assert.Same(Cardinality.ZeroOrOne, section.GetCardinality());
-            Assert.True(section.IsIncluded());
+            Assert.True(section.IsOrdered());
             Assert.Equal(new[] { "Heading", "Note" }, Array.ConvertAll(section.GetChildren(), d => d.GetName()));
             Assert.Equal(0x4005L, schema.GetElementId("Heading"));
         }
