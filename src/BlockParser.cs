@@ -30,12 +30,12 @@ public sealed class BlockParser
 		int depth = 0;
 		while (position < text.Length)
 		{
-			char c2 = text[position++];
-			if (c2 == '{')
+			char c = text[position++];
+			if (c == '{')
 			{
 				depth++;
 			}
-			else if (c2 == '}')
+			else if (c == '}')
 			{
 				if (depth > 0)
 				{
@@ -57,12 +57,11 @@ public sealed class BlockParser
 
 	public string[] SplitStatements(string text)
 	{
-		char[] array = ";\r\n".ToCharArray();
-		string[] array2 = text.Split(array, StringSplitOptions.RemoveEmptyEntries);
+		string[] pieces = text.Split(";\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 		List<string> list = new List<string>();
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < pieces.Length; i++)
 		{
-			string statement = array2[i].Trim();
+			string statement = pieces[i].Trim();
 			if (statement.Length > 0)
 			{
 				list.Add(statement);
@@ -76,18 +75,18 @@ public sealed class BlockParser
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		for (int i = 0; i < statements.Length; i++)
 		{
-			string[] array = statements[i].Split(new string[] { ":=" }, StringSplitOptions.RemoveEmptyEntries);
-			if (array.Length >= 2)
+			string[] nameAndValue = statements[i].Split(new string[] { ":=" }, StringSplitOptions.RemoveEmptyEntries);
+			if (nameAndValue.Length >= 2)
 			{
-				if (array.Length <= 2)
+				if (nameAndValue.Length <= 2)
 				{
-					array[0] = array[0].Trim();
-					array[1] = array[1].Trim();
-					if (array[1].Length >= 2 && array[1].EndsWith("\"") && array[1].StartsWith("\""))
+					nameAndValue[0] = nameAndValue[0].Trim();
+					nameAndValue[1] = nameAndValue[1].Trim();
+					if (nameAndValue[1].Length >= 2 && nameAndValue[1].EndsWith("\"") && nameAndValue[1].StartsWith("\""))
 					{
-						array[1] = array[1].Substring(1, array[1].Length - 2);
+						nameAndValue[1] = nameAndValue[1].Substring(1, nameAndValue[1].Length - 2);
 					}
-					dictionary.Add(array[0], array[1]);
+					dictionary.Add(nameAndValue[0], nameAndValue[1]);
 				}
 				else
 				{

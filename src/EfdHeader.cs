@@ -19,50 +19,43 @@ namespace EfdReader
         /// </summary>
         public EfdHeader(ContainerElement container)
         {
-            IDecodedItem[] array = container.GetChildren();
-            for (int i = 0; i < array.Length; i++)
+            IDecodedItem[] children = container.GetChildren();
+            for (int i = 0; i < children.Length; i++)
             {
-                string a = array[i].GetName();
-                if (a.Equals("EBMLVersion"))
+                string name = children[i].GetName();
+                if (name.Equals("EBMLVersion"))
                 {
-                    UnsignedElement element = (UnsignedElement)array[i];
-                    ebmlVersion = element.GetUnsigned();
+                    ebmlVersion = ((UnsignedElement)children[i]).GetUnsigned();
                 }
-                else if (a.Equals("EBMLReadVersion"))
+                else if (name.Equals("EBMLReadVersion"))
                 {
-                    UnsignedElement element2 = (UnsignedElement)array[i];
-                    ebmlReadVersion = element2.GetUnsigned();
+                    ebmlReadVersion = ((UnsignedElement)children[i]).GetUnsigned();
                 }
-                else if (a.Equals("EBMLMaxIDWidth"))
+                else if (name.Equals("EBMLMaxIDWidth"))
                 {
-                    UnsignedElement element3 = (UnsignedElement)array[i];
-                    ebmlMaxIdWidth = element3.GetUnsigned();
+                    ebmlMaxIdWidth = ((UnsignedElement)children[i]).GetUnsigned();
                 }
-                else if (a.Equals("EBMLMaxSizeWidth"))
+                else if (name.Equals("EBMLMaxSizeWidth"))
                 {
-                    UnsignedElement element4 = (UnsignedElement)array[i];
-                    ebmlMaxSizeWidth = element4.GetUnsigned();
+                    ebmlMaxSizeWidth = ((UnsignedElement)children[i]).GetUnsigned();
                 }
-                else if (a.Equals("DocType"))
+                else if (name.Equals("DocType"))
                 {
-                    BinaryElement element5 = (BinaryElement)array[i];
                     try
                     {
-                        docType = element5.GetValue();
+                        docType = ((BinaryElement)children[i]).GetValue();
                     }
                     catch (IOException)
                     {
                     }
                 }
-                else if (a.Equals("DocTypeVersion"))
+                else if (name.Equals("DocTypeVersion"))
                 {
-                    UnsignedElement element6 = (UnsignedElement)array[i];
-                    docTypeVersion = element6.GetUnsigned();
+                    docTypeVersion = ((UnsignedElement)children[i]).GetUnsigned();
                 }
-                else if (a.Equals("DocTypeReadVersion"))
+                else if (name.Equals("DocTypeReadVersion"))
                 {
-                    UnsignedElement element7 = (UnsignedElement)array[i];
-                    docTypeReadVersion = element7.GetUnsigned();
+                    docTypeReadVersion = ((UnsignedElement)children[i]).GetUnsigned();
                 }
                 else
                 {

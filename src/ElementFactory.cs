@@ -47,8 +47,7 @@ namespace EfdReader
             {
                 return new ContainerElement(this.changeLog, definition);
             }
-            Exception ex = new Exception("unrecognized DTD element type");
-            throw ex;
+            throw new Exception("unrecognized DTD element type");
         }
 
         /// <summary>
@@ -60,8 +59,7 @@ namespace EfdReader
             ElementType type = definition.GetElementType();
             if (type != ElementType.Binary && type != ElementType.Blob)
             {
-                Exception ex = new Exception("DTD element is not BINARY type");
-                throw ex;
+                throw new Exception("DTD element is not BINARY type");
             }
             return new FileBinaryElement(this.changeLog, definition, filePath, offset, length);
         }
@@ -69,8 +67,7 @@ namespace EfdReader
         {
             if (definition.GetElementType() != ElementType.Container)
             {
-                Exception ex = new Exception("DTD element is not CONTAINER type");
-                throw ex;
+                throw new Exception("DTD element is not CONTAINER type");
             }
             return new ContainerElement(this.changeLog, definition, children);
         }
@@ -89,16 +86,14 @@ namespace EfdReader
             {
                 return new UnsignedElement(this.changeLog, definition, value);
             }
-            Exception ex = new Exception("DTD element is not a SINT or UINT type");
-            throw ex;
+            throw new Exception("DTD element is not a SINT or UINT type");
         }
 
         public IDecodedItem CreateStringElement(ElementDefinition definition, string value)
         {
             if (definition.GetElementType() != ElementType.String)
             {
-                Exception ex = new Exception("DTD element is not a STRING type");
-                throw ex;
+                throw new Exception("DTD element is not a STRING type");
             }
             return new StringElement(this.changeLog, definition, value);
         }

@@ -40,51 +40,49 @@ namespace EfdReader
 		public string ParseProperties(ElementDefinition element, string text, int level)
 		{
 			this.staysInBlock = true;
-			string pattern = "^\\[[\\s\\r\\n]*[a-zA-Z0-9_:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]";
-			Regex regex = new Regex(pattern);
-			Match match = regex.Match(text);
+			Match match = new Regex("^\\[[\\s\\r\\n]*[a-zA-Z0-9_:, ;\\+\\*\\?]+[\\s\\r\\n]*\\]").Match(text);
 			if (match.Success)
 			{
 				// Strips the brackets and splits on ';'; empty entries such as a trailing ';' are
 				// dropped.
-				string[] array = text.Substring(1, match.Length - 2).Trim().Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-				for (int i = 0; i < array.Length; i++)
+				string[] entries = text.Substring(1, match.Length - 2).Trim().Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+				for (int i = 0; i < entries.Length; i++)
 				{
-					string[] array2 = array[i].Trim().Split(new char[]
+					string[] keyAndValue = entries[i].Trim().Split(new char[]
 					{
-						Convert.ToChar(":")
+						':'
 					});
 					// Each entry must split into exactly one key and one value, so "a:b:c" and "a"
 					// both throw.
-					if (array2.Length == 2)
+					if (keyAndValue.Length == 2)
 					{
 						// Keys match case-insensitively; unknown keys and "def" are skipped
 						// without error.
-						string left = array2[0].ToLower().Trim();
-						string value = array2[1].Trim();
-						if (left.Equals("card"))
+						string key = keyAndValue[0].ToLower().Trim();
+						string value = keyAndValue[1].Trim();
+						if (key.Equals("card"))
 						{
 							this.ParseCardinality(element, value);
 						}
-						else if (!left.Equals("def"))
+						else if (!key.Equals("def"))
 						{
-							if (left.Equals("parent"))
+							if (key.Equals("parent"))
 							{
 								this.ParseParent(element, value, level);
 							}
-							else if (left.Equals("level"))
+							else if (key.Equals("level"))
 							{
 								this.ParseLevel(element, value, level);
 							}
-							else if (left.Equals("ordered"))
+							else if (key.Equals("ordered"))
 							{
 								this.ParseOrdered(element, value);
 							}
-							else if (left.Equals("size"))
+							else if (key.Equals("size"))
 							{
 								// No definition member holds a size, so it is skipped like def.
 							}
-							else if (left.Equals("range"))
+							else if (key.Equals("range"))
 							{
 								// No definition member holds a range, so it is skipped like def.
 							}
@@ -92,8 +90,7 @@ namespace EfdReader
 					}
 					else
 					{
-						Exception ex = new Exception("properties do not contain 1 seperator ':'");
-						throw ex;
+						throw new Exception("properties do not contain 1 seperator ':'");
 					}
 				}
 				return text.Substring(match.Length, text.Length - match.Length).Trim();
@@ -109,10 +106,9 @@ namespace EfdReader
 			{
                 element.SetCardinality(Cardinality.Parse(value));
 			}
-			catch (System.Exception)
+			catch (Exception)
 			{
-				System.Exception ex2 = new System.Exception("property error: unrecognized cardinality " + value);
-				throw ex2;
+				throw new Exception("property error: unrecognized cardinality " + value);
 			}
 		}
 		/// <summary>
@@ -123,31 +119,29 @@ namespace EfdReader
 			// Level 0 is the base element; nested elements reject this property.
 			if (level != 0)
 			{
-				System.Exception ex = new System.Exception("property error: parent option can only be specified as a base element");
-				throw ex;
+				throw new Exception("property error: parent option can only be specified as a base element");
 			}
 			Regex regex = new Regex("^[A-Za-z_][A-Za-z0-9_]*");
-			string[] array = value.Split(new char[]
+			string[] parts = value.Split(new char[]
 			{
-				Convert.ToChar(",")
+				','
 			});
-			string[] array2 = new string[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			string[] parentNames = new string[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				string text = array[i].Trim();
+				string text = parts[i].Trim();
 				// The pattern is anchored only at the start, so a name like "a-b" still matches
 				// its leading "a".
 				if (regex.Match(text).Success)
 				{
-					array2[i] = text;
+					parentNames[i] = text;
 				}
 				else
 				{
-					Exception ex2 = new System.Exception("property error: parent value '" + text + "' not valid");
-					throw ex2;
+					throw new Exception("property error: parent value '" + text + "' not valid");
 				}
 			}
-			ParentRequirement item = new ParentRequirement(element, array2);
+			ParentRequirement item = new ParentRequirement(element, parentNames);
 			this.parentRequirements.Add(item);
 			this.staysInBlock = false;
 		}
@@ -160,17 +154,16 @@ namespace EfdReader
 		{
 			if (level != 0)
 			{
-				Exception ex = new System.Exception("property error: level property can only be specified as a base element");
-				throw ex;
+				throw new Exception("property error: level property can only be specified as a base element");
 			}
-			string[] array = value.Split(new char[]
+			string[] parts = value.Split(new char[]
 			{
-				Convert.ToChar(",")
+				','
 			});
-			int[] array2 = new int[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			int[] levels = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++)
 			{
-				string s = array[i].Trim();
+				string s = parts[i].Trim();
 				int num;
 				try
 				{
@@ -180,9 +173,9 @@ namespace EfdReader
 				{
                     throw new Exception("property error: level value '" + s + "' not valid");
                 }
-				array2[i] = num;
+				levels[i] = num;
 			}
-			LevelRequirement item = new LevelRequirement(element, array2);
+			LevelRequirement item = new LevelRequirement(element, levels);
 			this.levelRequirements.Add(item);
 			this.staysInBlock = false;
 		}
@@ -210,8 +203,8 @@ namespace EfdReader
 		    throw new Exception("property error: ordered property value can only be \"YES\" or \"NO\"");
         }
 
-		private System.Collections.Generic.List<ParentRequirement> parentRequirements = new System.Collections.Generic.List<ParentRequirement>();
+		private List<ParentRequirement> parentRequirements = new List<ParentRequirement>();
 
-		private System.Collections.Generic.List<LevelRequirement> levelRequirements = new System.Collections.Generic.List<LevelRequirement>();
+		private List<LevelRequirement> levelRequirements = new List<LevelRequirement>();
 	}
 }

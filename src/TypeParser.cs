@@ -11,9 +11,7 @@ namespace EfdReader
 		/// </summary>
 		public string ParseType(ElementDefinition element, string value)
 		{
-			string pattern = "^[A-Za-z]+[\\s\\r\\n]+";
-			Regex regex = new Regex(pattern);
-			Match match = regex.Match(value);
+			Match match = new Regex("^[A-Za-z]+[\\s\\r\\n]+").Match(value);
 			// A type word at the very end of the text, with no trailing whitespace, does not
 			// match.
 			if (!match.Success)
@@ -29,8 +27,7 @@ namespace EfdReader
 			}
 			catch (Exception)
 			{
-				Exception ex2 = new Exception("unrecognized type " + text);
-				throw ex2;
+				throw new Exception("unrecognized type " + text);
 			}
 			return value.Substring(match.Length, value.Length - match.Length);
 		}
