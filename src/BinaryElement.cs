@@ -39,7 +39,7 @@ namespace EfdReader
 
             public long GetLength()
             {
-                return (long)(VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized((long)data.Length, 8).Length + data.Length);
+                return VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized(data.Length, 8).Length + data.Length;
             }
 
             /// <summary>

@@ -32,9 +32,9 @@ namespace EfdReader
 		/// </summary>
 		public long GetSize()
 		{
-			byte[] array = VarIntCodec.EncodeMinimalBytes(base.GetDefinition().GetId());
-			byte[] array2 = VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8);
-			return (long)array.Length + (long)array2.Length + (long)this.data.Length;
+			byte[] idBytes = VarIntCodec.EncodeMinimalBytes(base.GetDefinition().GetId());
+			byte[] sizeBytes = VarIntCodec.EncodeVarIntSized(this.data.Length, 8);
+			return (long)idBytes.Length + sizeBytes.Length + this.data.Length;
 		}
 
 		private bool BytesEqual(byte[] first, byte[] second)

@@ -59,8 +59,7 @@ namespace EfdReader
             List<IDecodedItem> list = new List<IDecodedItem>();
             for (int i = 0; i < this.children.Length; i++)
             {
-                object[] items = names;
-                if (this.ContainsItem(items, this.children[i].GetName()))
+                if (this.ContainsItem(names, this.children[i].GetName()))
                 {
                     list.Add(this.children[i]);
                 }
@@ -94,31 +93,31 @@ namespace EfdReader
         /// </summary>
         public int InsertChild(IDecodedItem child)
         {
-            int length = this.children.Length;
+            int index = this.children.Length;
             if (this.GetDefinition().IsOrdered())
             {
-                ElementDefinition[] array = this.GetDefinition().GetChildren();
-                int num = -1;
-                for (int i = 0; i < array.Length; i++)
+                ElementDefinition[] definitions = this.GetDefinition().GetChildren();
+                int schemaIndex = -1;
+                for (int i = 0; i < definitions.Length; i++)
                 {
-                    if (array[i].GetId() == child.GetId())
+                    if (definitions[i].GetId() == child.GetId())
                     {
-                        num = i;
+                        schemaIndex = i;
                         break;
                     }
                 }
                 // An ordered container rejects any child whose id is not among its schema
                 // children.
-                if (num == -1)
+                if (schemaIndex == -1)
                 {
                     throw new Exception("could not find " + child.GetName() + " element in DTD");
                 }
                 // With no earlier schema sibling present, insertion starts at the front, before
                 // any existing same-name run.
-                length = 0;
-                for (int j = num - 1; j >= 0; j--)
+                index = 0;
+                for (int j = schemaIndex - 1; j >= 0; j--)
                 {
-                    string name = array[j].GetName();
+                    string name = definitions[j].GetName();
                     int k = 0;
                     // Finds the first child with that name; the run of that name that follows
                     // marks the insertion point.
@@ -128,26 +127,26 @@ namespace EfdReader
                     }
                     if (k < this.children.Length)
                     {
-                        length = k + 1;
-                        while (length < this.children.Length && this.children[length].GetName().Equals(name))
+                        index = k + 1;
+                        while (index < this.children.Length && this.children[index].GetName().Equals(name))
                         {
-                            length++;
+                            index++;
                         }
                         break;
                     }
                 }
-                while (length < this.children.Length && this.children[length].GetName().Equals(child.GetName()))
+                while (index < this.children.Length && this.children[index].GetName().Equals(child.GetName()))
                 {
-                    length++;
+                    index++;
                 }
             }
-            IDecodedItem[] array2 = new IDecodedItem[this.children.Length + 1];
-            Array.Copy(this.children, 0, array2, 0, length);
-            array2[length] = child;
-            Array.Copy(this.children, length, array2, length + 1, this.children.Length - length);
-            this.children = array2;
-            this.RecordChange(new InsertChildChange(this, child, length));
-            return length;
+            IDecodedItem[] newChildren = new IDecodedItem[this.children.Length + 1];
+            Array.Copy(this.children, 0, newChildren, 0, index);
+            newChildren[index] = child;
+            Array.Copy(this.children, index, newChildren, index + 1, this.children.Length - index);
+            this.children = newChildren;
+            this.RecordChange(new InsertChildChange(this, child, index));
+            return index;
         }
 
         /// <summary>
@@ -161,10 +160,10 @@ namespace EfdReader
                 IDecodedItem item = this.children[i];
                 if (item == child)
                 {
-                    IDecodedItem[] array = new IDecodedItem[this.children.Length - 1];
-                    Array.Copy(this.children, 0, array, 0, i);
-                    Array.Copy(this.children, i + 1, array, i, this.children.Length - i - 1);
-                    this.children = array;
+                    IDecodedItem[] remaining = new IDecodedItem[this.children.Length - 1];
+                    Array.Copy(this.children, 0, remaining, 0, i);
+                    Array.Copy(this.children, i + 1, remaining, i, this.children.Length - i - 1);
+                    this.children = remaining;
                     this.RecordChange(new ElementDeleteChange(this, child, i));
                     return;
                 }
@@ -195,31 +194,31 @@ namespace EfdReader
             {
                 throw new Exception("child element length does not match new order length");
             }
-            int[] array = new int[order.Length];
-            Array.Copy(order, 0, array, 0, order.Length);
-            // After sorting, the array must be exactly 0..n-1, which rejects duplicates and
+            int[] sorted = new int[order.Length];
+            Array.Copy(order, 0, sorted, 0, order.Length);
+            // After sorting, the copy must be exactly 0..n-1, which rejects duplicates and
             // out-of-range indexes.
-            Array.Sort<int>(array);
+            Array.Sort<int>(sorted);
             int i;
-            for (i = 0; i < array.Length; i++)
+            for (i = 0; i < sorted.Length; i++)
             {
-                if (i != array[i])
+                if (i != sorted[i])
                 {
                     break;
                 }
             }
-            if (i < array.Length)
+            if (i < sorted.Length)
             {
                 throw new Exception("new order indexes are not valid");
             }
-            IDecodedItem[] array2 = new IDecodedItem[this.children.Length];
+            IDecodedItem[] reordered = new IDecodedItem[this.children.Length];
             for (int j = 0; j < this.children.Length; j++)
             {
-                array2[j] = this.children[order[j]];
+                reordered[j] = this.children[order[j]];
             }
             // The change is logged with the old and new arrays before the swap.
-            this.RecordChange(new ChildOrderChange(this, this.children, array2));
-            this.children = array2;
+            this.RecordChange(new ChildOrderChange(this, this.children, reordered));
+            this.children = reordered;
         }
 
         /// <summary>
@@ -229,8 +228,8 @@ namespace EfdReader
         public ElementDefinition[] GetAllowedChildren()
         {
             List<ElementDefinition> list = new List<ElementDefinition>();
-            ElementDefinition[] array = this.GetDefinition().GetChildren();
-            foreach (ElementDefinition definition in array)
+            ElementDefinition[] definitions = this.GetDefinition().GetChildren();
+            foreach (ElementDefinition definition in definitions)
             {
                 Cardinality cardinality = definition.GetCardinality();
                 if (cardinality != Cardinality.ZeroOrOne && cardinality != Cardinality.One)
@@ -251,10 +250,10 @@ namespace EfdReader
         /// </summary>
         public override void WriteTo(Stream stream)
         {
-            byte[] array = VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId());
-            stream.Write(array, 0, array.Length);
-            byte[] array2 = VarIntCodec.EncodeVarIntSized(this.GetContentSize(), 8);
-            stream.Write(array2, 0, array2.Length);
+            byte[] idBytes = VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId());
+            stream.Write(idBytes, 0, idBytes.Length);
+            byte[] sizeBytes = VarIntCodec.EncodeVarIntSized(this.GetContentSize(), 8);
+            stream.Write(sizeBytes, 0, sizeBytes.Length);
             for (int i = 0; i < this.children.Length; i++)
             {
                 this.children[i].WriteTo(stream);
@@ -263,9 +262,9 @@ namespace EfdReader
 
         public override long GetEncodedLength()
         {
-            long num = (long)VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId()).Length;
-            long num2 = this.GetContentSize();
-            return num + (long)VarIntCodec.EncodeVarIntSized(num2, 8).Length + num2;
+            long idLength = VarIntCodec.EncodeMinimalBytes(this.GetDefinition().GetId()).Length;
+            long contentSize = this.GetContentSize();
+            return idLength + VarIntCodec.EncodeVarIntSized(contentSize, 8).Length + contentSize;
         }
 
         public void DetachChangeLogs()
@@ -298,12 +297,12 @@ namespace EfdReader
 
         private long GetContentSize()
         {
-            long num = 0L;
+            long size = 0L;
             for (int i = 0; i < this.children.Length; i++)
             {
-                num += this.children[i].GetEncodedLength();
+                size += this.children[i].GetEncodedLength();
             }
-            return num;
+            return size;
         }
 
         private bool ContainsItem(object[] items, object value)

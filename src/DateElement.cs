@@ -20,12 +20,12 @@ public sealed class DateElement : ElementBase
 	/// </summary>
 	public DateTime GetDate()
 	{
-		long num = 0L;
+		long nanoseconds = 0L;
 		for (int i = 0; i < this.data.Length; i++)
 		{
-			num = (num << 8 | (long)this.data[i] & 255L);
+			nanoseconds = (nanoseconds << 8 | this.data[i] & 255L);
 		}
-		return DateElement.Epoch.AddTicks(num / 100L);
+		return DateElement.Epoch.AddTicks(nanoseconds / 100L);
 	}
 
 	/// <summary>
@@ -37,13 +37,13 @@ public sealed class DateElement : ElementBase
 		DateTime universal = value.ToUniversalTime();
 		if (universal != date)
 		{
-			long num = (universal - DateElement.Epoch).Ticks * 100L;
-			byte[] array = new byte[8];
+			long nanoseconds = (universal - DateElement.Epoch).Ticks * 100L;
+			byte[] bytes = new byte[8];
 			for (int i = 0; i < 8; i++)
 			{
-				array[i] = (byte)(num >> 8 * (7 - i) & 255L);
+				bytes[i] = (byte)(nanoseconds >> 8 * (7 - i) & 255L);
 			}
-			this.data = array;
+			this.data = bytes;
 			base.RecordChange(new DateChangeRecord(this, date, universal));
 		}
 	}

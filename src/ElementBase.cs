@@ -53,10 +53,10 @@ namespace EfdReader
             /// </summary>
             public virtual void WriteTo(Stream stream)
             {
-                byte[] array = VarIntCodec.EncodeMinimalBytes(definition.GetId());
-                stream.Write(array, 0, array.Length);
-                byte[] array2 = VarIntCodec.EncodeVarIntSized((long)data.Length, 8);
-                stream.Write(array2, 0, array2.Length);
+                byte[] idBytes = VarIntCodec.EncodeMinimalBytes(definition.GetId());
+                stream.Write(idBytes, 0, idBytes.Length);
+                byte[] sizeBytes = VarIntCodec.EncodeVarIntSized(data.Length, 8);
+                stream.Write(sizeBytes, 0, sizeBytes.Length);
                 stream.Write(data, 0, data.Length);
             }
 
@@ -64,7 +64,7 @@ namespace EfdReader
             {
                 // Must stay in step with WriteTo: minimal id bytes plus the 8-byte size plus the
                 // payload, e.g. a 2-byte id and 5 data bytes give 2 + 8 + 5 = 15.
-                return (long)(VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized((long)data.Length, 8).Length + data.Length);
+                return VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized(data.Length, 8).Length + data.Length;
             }
 
             public void SetPersistent(bool value)

@@ -30,23 +30,23 @@ namespace EfdReader
             public byte[] ReadAll()
             {
                 // Payloads of 2^31 bytes or more cannot fit in a single array.
-                if (length > 2147483647L)
+                if (length > int.MaxValue)
                 {
                     throw new Exception("Length of binary element greater than support Java array length");
                 }
-                byte[] array = new byte[(int)length];
+                byte[] value = new byte[(int)length];
                 try
                 {
                     // The stream is closed in finally, so a failed read does not leave a stream
                     // open and block the next OpenRead.
                     OpenRead();
-                    ReadInto(array, (int)length);
+                    ReadInto(value, (int)length);
                 }
                 finally
                 {
                     CloseRead();
                 }
-                return array;
+                return value;
             }
 
             /// <summary>
@@ -72,15 +72,15 @@ namespace EfdReader
                 {
                     throw new IOException("Read stream not started - cannot read data");
                 }
-                int num = 0;
-                while (num < count)
+                int total = 0;
+                while (total < count)
                 {
-                    int num2 = readStream.Read(buffer, num, count - num);
-                    if (num2 <= 0)
+                    int read = readStream.Read(buffer, total, count - total);
+                    if (read <= 0)
                     {
                         throw new IOException("unexpected end-of-inputstream reached");
                     }
-                    num += num2;
+                    total += read;
                 }
             }
 
@@ -108,7 +108,7 @@ namespace EfdReader
                 writeStream.Write(buffer, 0, count);
                 // Every byte written adds to the payload length, so written data extends the
                 // recorded length.
-                length += (long)count;
+                length += count;
             }
 
             public void CloseWrite()
@@ -152,7 +152,7 @@ namespace EfdReader
             /// </summary>
             public override long GetEncodedLength()
             {
-                return (long)(VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized(length, 8).Length) + length;
+                return VarIntCodec.EncodeMinimalBytes(definition.GetId()).Length + VarIntCodec.EncodeVarIntSized(length, 8).Length + length;
             }
 
             /// <summary>
@@ -161,17 +161,17 @@ namespace EfdReader
             /// </summary>
             public override void WriteTo(Stream stream)
             {
-                byte[] array = VarIntCodec.EncodeMinimalBytes(definition.GetId());
-                stream.Write(array, 0, array.Length);
-                byte[] array2 = VarIntCodec.EncodeVarIntSized(length, 8);
-                stream.Write(array2, 0, array2.Length);
+                byte[] idBytes = VarIntCodec.EncodeMinimalBytes(definition.GetId());
+                stream.Write(idBytes, 0, idBytes.Length);
+                byte[] sizeBytes = VarIntCodec.EncodeVarIntSized(length, 8);
+                stream.Write(sizeBytes, 0, sizeBytes.Length);
                 byte[] buffer = new byte[65536];
                 try
                 {
                     OpenRead();
                     for (long left = length; left > 0L; left -= buffer.Length)
                     {
-                        int count = (int)Math.Min((long)buffer.Length, left);
+                        int count = (int)Math.Min(buffer.Length, left);
                         ReadInto(buffer, count);
                         stream.Write(buffer, 0, count);
                     }
@@ -189,12 +189,12 @@ namespace EfdReader
                 {
                     // Seek returns the new absolute position, not a count, and it is added to
                     // skipped.
-                    long num = stream.Seek(count - skipped, SeekOrigin.Current);
-                    if (num <= 0L)
+                    long position = stream.Seek(count - skipped, SeekOrigin.Current);
+                    if (position <= 0L)
                     {
                         throw new IOException("proper amount of bytes not skipped");
                     }
-                    skipped += num;
+                    skipped += position;
                 }
             }
 

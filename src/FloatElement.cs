@@ -17,16 +17,16 @@ public sealed class FloatElement : ElementBase
 	/// </summary>
 	public double GetDouble()
 	{
-		long num = 0L;
+		long bits = 0L;
 		for (int i = 0; i < this.data.Length; i++)
 		{
-			num = (num << 8 | (long)this.data[i] & 255L);
+			bits = (bits << 8 | this.data[i] & 255L);
 		}
 		if (this.data.Length == 4)
 		{
-			return (double)System.BitConverter.ToSingle(System.BitConverter.GetBytes((int)num), 0);
+			return System.BitConverter.ToSingle(System.BitConverter.GetBytes((int)bits), 0);
 		}
-		return System.BitConverter.Int64BitsToDouble(num);
+		return System.BitConverter.Int64BitsToDouble(bits);
 	}
 
 	/// <summary>
@@ -34,17 +34,17 @@ public sealed class FloatElement : ElementBase
 	/// </summary>
 	public void SetDouble(double value)
 	{
-		double num = this.GetDouble();
-		if (!value.Equals(num))
+		double previous = this.GetDouble();
+		if (!value.Equals(previous))
 		{
 			long bits = System.BitConverter.DoubleToInt64Bits(value);
-			byte[] array = new byte[8];
+			byte[] bytes = new byte[8];
 			for (int i = 0; i < 8; i++)
 			{
-				array[i] = (byte)(bits >> 8 * (7 - i) & 255L);
+				bytes[i] = (byte)(bits >> 8 * (7 - i) & 255L);
 			}
-			this.data = array;
-			base.RecordChange(new FloatChangeRecord(this, num, value));
+			this.data = bytes;
+			base.RecordChange(new FloatChangeRecord(this, previous, value));
 		}
 	}
 }

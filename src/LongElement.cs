@@ -22,12 +22,12 @@ public sealed class LongElement : ElementBase
 	/// </summary>
 	public long GetLong()
 	{
-		long num = 0L;
+		long result = 0L;
 		for (int i = 0; i < this.data.Length; i++)
 		{
-			num = (i == 0 ? (long)(sbyte)this.data[0] : num << 8 | (long)this.data[i] & 255L);
+			result = (i == 0 ? (long)(sbyte)this.data[0] : result << 8 | this.data[i] & 255L);
 		}
-		return num;
+		return result;
 	}
 
 	/// <summary>
@@ -35,21 +35,21 @@ public sealed class LongElement : ElementBase
 	/// </summary>
 	public void SetLong(long value)
 	{
-		long num = this.GetLong();
-		if (value != num)
+		long previous = this.GetLong();
+		if (value != previous)
 		{
 			int length = 1;
 			while (length < 8 && value >> 8 * length - 1 != 0L && value >> 8 * length - 1 != -1L)
 			{
 				length++;
 			}
-			byte[] array = new byte[length];
+			byte[] bytes = new byte[length];
 			for (int i = 0; i < length; i++)
 			{
-				array[i] = (byte)(value >> 8 * (length - i - 1) & 255L);
+				bytes[i] = (byte)(value >> 8 * (length - i - 1) & 255L);
 			}
-			this.data = array;
-			base.RecordChange(new LongChangeRecord(this, num, value));
+			this.data = bytes;
+			base.RecordChange(new LongChangeRecord(this, previous, value));
 		}
 	}
 }

@@ -44,16 +44,16 @@ public sealed class UnknownElement : IDecodedItem
 
 	public void WriteTo(Stream stream)
 	{
-		byte[] array = VarIntCodec.EncodeMinimalBytes(this.id);
-		stream.Write(array, 0, array.Length);
-		byte[] array2 = VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8);
-		stream.Write(array2, 0, array2.Length);
+		byte[] idBytes = VarIntCodec.EncodeMinimalBytes(this.id);
+		stream.Write(idBytes, 0, idBytes.Length);
+		byte[] sizeBytes = VarIntCodec.EncodeVarIntSized(this.data.Length, 8);
+		stream.Write(sizeBytes, 0, sizeBytes.Length);
 		stream.Write(this.data, 0, this.data.Length);
 	}
 
 	public long GetEncodedLength()
 	{
-		return (long)VarIntCodec.EncodeMinimalBytes(this.id).Length + (long)VarIntCodec.EncodeVarIntSized((long)this.data.Length, 8).Length + (long)this.data.Length;
+		return (long)VarIntCodec.EncodeMinimalBytes(this.id).Length + VarIntCodec.EncodeVarIntSized(this.data.Length, 8).Length + this.data.Length;
 	}
 
 	/// <summary>

@@ -21,12 +21,12 @@ public sealed class UnsignedElement : ElementBase
 
 	public long GetUnsigned()
 	{
-		long num = 0L;
+		long result = 0L;
 		for (int i = 0; i < this.data.Length; i++)
 		{
-			num = (num << 8 | (long)this.data[i] & 255L);
+			result = (result << 8 | this.data[i] & 255L);
 		}
-		return num;
+		return result;
 	}
 
 	public void SetUnsigned(long value)
@@ -35,11 +35,11 @@ public sealed class UnsignedElement : ElementBase
 		{
 			throw new Exception("set value is not unsigned value");
 		}
-		long num = this.GetUnsigned();
-		if (value != num)
+		long previous = this.GetUnsigned();
+		if (value != previous)
 		{
 			this.data = VarIntCodec.EncodeMinimalBytes(value);
-			base.RecordChange(new UnsignedChangeRecord(this, num, value));
+			base.RecordChange(new UnsignedChangeRecord(this, previous, value));
 		}
 	}
 }
