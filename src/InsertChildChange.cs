@@ -49,26 +49,26 @@ namespace EfdReader
             if (type == ElementType.Binary)
             {
                 BinaryElement binary = (BinaryElement)element;
-                byte[] array;
+                byte[] bytes;
                 try
                 {
                     // A file-backed value can throw IOException; it is shown as empty instead of
                     // failing the log entry.
-                    array = binary.GetValue();
+                    bytes = binary.GetValue();
                 }
                 catch (IOException)
                 {
-                    array = new byte[0];
+                    bytes = new byte[0];
                 }
 
                 string text = "";
-                for (int i = 0; i < 10 && i < array.Length; i++)
+                for (int i = 0; i < 10 && i < bytes.Length; i++)
                 {
                     // Each byte is shown as four hex digits, so 0x1A becomes "001A".
-                    text = text + ((int)(array[i] & 255)).ToString("X4") + " ";
+                    text = text + (bytes[i] & 255).ToString("X4") + " ";
                 }
                 text = text.Trim();
-                if (array.Length > 10)
+                if (bytes.Length > 10)
                 {
                     text += "...";
                 }
@@ -78,8 +78,8 @@ namespace EfdReader
             {
                 if (type == ElementType.Container)
                 {
-                    IDecodedItem[] array2 = ((ContainerElement)element).GetChildren();
-                    return "{" + array2.Length.ToString() + " children}";
+                    IDecodedItem[] children = ((ContainerElement)element).GetChildren();
+                    return "{" + children.Length.ToString() + " children}";
                 }
                 if (type == ElementType.Date)
                 {
@@ -95,12 +95,12 @@ namespace EfdReader
                 }
                 if (type == ElementType.String)
                 {
-                    string text2 = ((StringElement)element).GetString();
-                    if (text2.Length > 20)
+                    string value = ((StringElement)element).GetString();
+                    if (value.Length > 20)
                     {
-                        return text2.Substring(0, 20) + "...";
+                        return value.Substring(0, 20) + "...";
                     }
-                    return text2;
+                    return value;
                 }
                 else
                 {

@@ -11,10 +11,10 @@ namespace EfdReader
         /// </summary>
         public ElementDefinition[] ApplyLevels(ElementDefinition[] definitions, LevelRequirement[] requirements)
         {
-            ElementDefinition[] array = definitions;
+            ElementDefinition[] result = definitions;
             foreach (LevelRequirement requirement in requirements)
             {
-                array = this.AddAtLevel(array, requirement, 0);
+                result = this.AddAtLevel(result, requirement, 0);
                 for (int i = 0; i < requirement.found.Length; i++)
                 {
                     if (!requirement.found[i])
@@ -25,7 +25,7 @@ namespace EfdReader
                     }
                 }
             }
-            return array;
+            return result;
         }
 
         /// <summary>
@@ -36,22 +36,22 @@ namespace EfdReader
         {
             foreach (ElementDefinition definition in definitions)
             {
-                ElementDefinition[] array = definition.GetChildren();
+                ElementDefinition[] children = definition.GetChildren();
                 // Only existing child lists are extended, so a leaf definition never gets a
                 // level-based child.
-                if (array != null)
+                if (children != null)
                 {
-                    definition.SetChildren(this.AddAtLevel(array, requirement, level + 1));
+                    definition.SetChildren(this.AddAtLevel(children, requirement, level + 1));
                 }
             }
-            int num = requirement.levels.ToList<int>().IndexOf(level);
-            if (num >= 0)
+            int levelIndex = requirement.levels.ToList<int>().IndexOf(level);
+            if (levelIndex >= 0)
             {
-                ElementDefinition[] array2 = new ElementDefinition[definitions.Length + 1];
-                Array.Copy(definitions, 0, array2, 0, definitions.Length);
-                array2[definitions.Length] = requirement.element;
-                requirement.found[num] = true;
-                return array2;
+                ElementDefinition[] extended = new ElementDefinition[definitions.Length + 1];
+                Array.Copy(definitions, 0, extended, 0, definitions.Length);
+                extended[definitions.Length] = requirement.element;
+                requirement.found[levelIndex] = true;
+                return extended;
             }
             return definitions;
         }

@@ -32,38 +32,38 @@ namespace EfdReader
             // same name at different depths.
             foreach (ElementDefinition definition in definitions)
             {
-                ElementDefinition[] array = definition.GetChildren();
-                if (array != null)
+                ElementDefinition[] children = definition.GetChildren();
+                if (children != null)
                 {
-                    this.AttachToParents(array, requirement);
+                    this.AttachToParents(children, requirement);
                 }
                 // Children are searched before the parent is appended to, so the appended element
                 // is not itself searched in this pass.
-                int num = Array.IndexOf<string>(requirement.parentNames, definition.GetName());
-                if (num >= 0)
+                int parentIndex = Array.IndexOf<string>(requirement.parentNames, definition.GetName());
+                if (parentIndex >= 0)
                 {
                     this.AppendChild(definition, requirement.element);
-                    requirement.found[num] = true;
+                    requirement.found[parentIndex] = true;
                 }
             }
         }
 
         private void AppendChild(ElementDefinition parent, ElementDefinition child)
         {
-            ElementDefinition[] array = parent.GetChildren();
-            ElementDefinition[] array2;
+            ElementDefinition[] children = parent.GetChildren();
+            ElementDefinition[] extended;
             // A leaf definition with null children gets a new one-element list.
-            if (array == null)
+            if (children == null)
             {
-                array2 = new ElementDefinition[1];
+                extended = new ElementDefinition[1];
             }
             else
             {
-                array2 = new ElementDefinition[array.Length + 1];
-                Array.Copy(array, 0, array2, 0, array.Length);
+                extended = new ElementDefinition[children.Length + 1];
+                Array.Copy(children, 0, extended, 0, children.Length);
             }
-            array2[array2.Length - 1] = child;
-            parent.SetChildren(array2);
+            extended[extended.Length - 1] = child;
+            parent.SetChildren(extended);
         }
     }
 }

@@ -30,17 +30,17 @@ namespace EfdReader
                 {
                     throw new Exception("cannot find header declaration");
                 }
-                int num;
+                int index;
                 try
                 {
                     // The match ends on the block's "{".
-                    num = match.Index + match.Length - 1;
+                    index = match.Index + match.Length - 1;
                 }
                 catch (Exception)
                 {
                     throw new Exception("cannot find header declaration");
                 }
-                string text = blockParser.ExtractBlock(source, num, "header declaration");
+                string text = blockParser.ExtractBlock(source, index, "header declaration");
                 text = text.Trim();
                 // Top-level definitions start at level 0; each nested block adds one.
                 ElementDefinition[] array = ParseBlock(text, 0);
@@ -72,12 +72,12 @@ namespace EfdReader
                         {
                             throw new Exception("block follows a non container element");
                         }
-                        string text2 = blockParser.ExtractBlock(text, 0, "sub block for container " + definition.GetName());
-                        ElementDefinition[] children = ParseBlock(text2.Trim(), level + 1);
+                        string body = blockParser.ExtractBlock(text, 0, "sub block for container " + definition.GetName());
+                        ElementDefinition[] children = ParseBlock(body.Trim(), level + 1);
                         definition.SetChildren(children);
                         // Skips the extracted body plus its two braces; this assumes ExtractBlock
                         // returns the text strictly between them.
-                        text = text.Substring(text2.Length + 2, text.Length - text2.Length - 2).Trim();
+                        text = text.Substring(body.Length + 2, text.Length - body.Length - 2).Trim();
                     }
                     // Definitions the property parser excluded are parsed for syntax but left out
                     // of the result.
