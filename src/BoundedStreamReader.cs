@@ -9,7 +9,7 @@ public sealed class BoundedStreamReader
 
 	private long limit;
 
-	protected FileStream BaseStream;
+	private FileStream BaseStream;
 
 	public BoundedStreamReader(FileStream stream, long limit)
 	{
@@ -43,7 +43,7 @@ public sealed class BoundedStreamReader
 
 	public void ReadBytes(byte[] buffer)
 	{
-		if (this.currentPosition + (long)buffer.Length - this.startPosition > this.limit)
+		if (this.currentPosition + buffer.Length - this.startPosition > this.limit)
 		{
 			throw new IOException("exceeded inputstream reading bytearray at file position 0x" + this.GetFilePosition().ToString("X4") + " reading length " + buffer.Length.ToString());
 		}
@@ -51,12 +51,12 @@ public sealed class BoundedStreamReader
 		{
 			throw new EndOfStreamException("unexpected end-of-inputstream reached");
 		}
-		this.currentPosition += (long)buffer.Length;
+		this.currentPosition += buffer.Length;
 	}
 
 	public void ReadBytesAt(byte[] buffer, int offset, int count)
 	{
-		if (this.currentPosition + (long)count - this.startPosition > this.limit)
+		if (this.currentPosition + count - this.startPosition > this.limit)
 		{
 			throw new IOException("exceeded inputstream reading bytearray with offset");
 		}
@@ -68,7 +68,7 @@ public sealed class BoundedStreamReader
 		{
 			throw new EndOfStreamException("unexpected end-of-inputstream reached");
 		}
-		this.currentPosition += (long)count;
+		this.currentPosition += count;
 	}
 
 	public void SkipBytes(long count)

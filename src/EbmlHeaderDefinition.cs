@@ -20,7 +20,7 @@ namespace EfdReader
             };
             this.rootElements = new ElementDefinition[]
             {
-                new ElementDefinition("EBML", 440786851L, ElementType.Container, Cardinality.One, (object)null, headerChildren)
+                new ElementDefinition("EBML", 440786851L, ElementType.Container, Cardinality.One, null, headerChildren)
             };
         }
 

@@ -30,10 +30,9 @@ namespace EfdReader
                 }
                 CodeKind result;
             
-                long num = header.GetDocTypeVersion();
                 // Only versions 21 and 23 to 27 map to a kind; any other value, including 22,
                 // yields CodeKind.Unset rather than an error.
-                switch (num)
+                switch (header.GetDocTypeVersion())
                 {
                     case 21L:
                         result = CodeKind.Code21;

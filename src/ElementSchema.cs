@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace EfdReader
 {
@@ -16,8 +15,7 @@ namespace EfdReader
             List<ElementDefinition> list = new List<ElementDefinition>();
             // The EBML header roots are prepended, so a name match finds them before schema
             // elements of the same name.
-            ElementDefinition[] collection = new EbmlHeaderDefinition().GetRootElements();
-            list.AddRange(collection.ToList());
+            list.AddRange(new EbmlHeaderDefinition().GetRootElements());
             if (definitions != null)
             {
                 list.AddRange(definitions);

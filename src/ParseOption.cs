@@ -2,7 +2,7 @@ namespace EfdReader
 {
 	public sealed class ParseOption
 	{
-		protected ParseOption(string name)
+		private ParseOption(string name)
 		{
 			this.name = name;
 		}
@@ -41,6 +41,6 @@ namespace EfdReader
 
 		public static ParseOption UseDirectBinaryElements = new ParseOption("Use Direct Binary Elements");
 
-		protected string name;
+		private string name;
 	}
 }

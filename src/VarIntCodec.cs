@@ -21,8 +21,8 @@ public sealed class VarIntCodec
 		{
 			throw new Exception("not a valid variable sized number");
 		}
-		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
-		long value = (long)(first & (keepMarker ? 255 : mask));
+		int mask = (int)(Math.Pow(2.0, 7 - length) - 1.0);
+		long value = first & (keepMarker ? 255 : mask);
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
@@ -52,7 +52,7 @@ public sealed class VarIntCodec
 			int written = 0;
 			byte[] output = new byte[outputSize];
 			OpenSslInterop.EVP_DecryptUpdate(context, output, out written, input, input.Length);
-			first = (int)output[0];
+			first = output[0];
 		}
 		int length = 0;
 		while (length < 8 && (first & (128 >> length)) == 0)
@@ -63,8 +63,8 @@ public sealed class VarIntCodec
 		{
 			throw new Exception("not a valid variable sized number");
 		}
-		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
-		long value = (long)(first & (keepMarker ? 255 : mask));
+		int mask = (int)(Math.Pow(2.0, 7 - length) - 1.0);
+		long value = first & (keepMarker ? 255 : mask);
 		for (int i = 0; i < length; i++)
 		{
 			int next = reader.ReadByte();
@@ -81,7 +81,7 @@ public sealed class VarIntCodec
 				int nextWritten = 0;
 				byte[] nextOutput = new byte[1];
 				OpenSslInterop.EVP_DecryptUpdate(context, nextOutput, out nextWritten, nextInput, nextInput.Length);
-				next = (int)nextOutput[0];
+				next = nextOutput[0];
 			}
 			value = (value << 8 | (long)next);
 		}
@@ -105,7 +105,7 @@ public sealed class VarIntCodec
 			int written = 0;
 			byte[] output = new byte[outputSize];
 			OpenSslInterop.EVP_DecryptUpdate(context, output, out written, input, input.Length);
-			first = (int)output[0];
+			first = output[0];
 		}
 		int length = 0;
 		while (length < 8 && (first & (128 >> length)) == 0)
@@ -116,8 +116,8 @@ public sealed class VarIntCodec
 		{
 			throw new Exception("not a valid variable sized number");
 		}
-		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
-		long value = (long)(first & (keepMarker ? 255 : mask));
+		int mask = (int)(Math.Pow(2.0, 7 - length) - 1.0);
+		long value = first & (keepMarker ? 255 : mask);
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
@@ -134,7 +134,7 @@ public sealed class VarIntCodec
 				int nextWritten = 0;
 				byte[] nextOutput = new byte[1];
 				OpenSslInterop.EVP_DecryptUpdate(context, nextOutput, out nextWritten, nextInput, nextInput.Length);
-				next = (int)nextOutput[0];
+				next = nextOutput[0];
 			}
 			value = (value << 8 | (long)next);
 		}
@@ -158,7 +158,7 @@ public sealed class VarIntCodec
 			int written = 0;
 			byte[] output = new byte[outputSize];
 			OpenSslInterop.EVP_DecryptUpdate(context, output, out written, input, input.Length);
-			first = (int)output[0];
+			first = output[0];
 		}
 		int length = 0;
 		while (length < 8 && (first & (128 >> length)) == 0)
@@ -169,8 +169,8 @@ public sealed class VarIntCodec
 		{
 			throw new Exception("not a valid variable sized number");
 		}
-		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
-		long value = (long)(first & (keepMarker ? 255 : mask));
+		int mask = (int)(Math.Pow(2.0, 7 - length) - 1.0);
+		long value = first & (keepMarker ? 255 : mask);
 		for (int i = 0; i < length; i++)
 		{
 			int next = stream.ReadByte();
@@ -187,7 +187,7 @@ public sealed class VarIntCodec
 				int nextWritten = 0;
 				byte[] nextOutput = new byte[1];
 				OpenSslInterop.EVP_DecryptUpdate(context, nextOutput, out nextWritten, nextInput, nextInput.Length);
-				next = (int)nextOutput[0];
+				next = nextOutput[0];
 			}
 			value = (value << 8 | (long)next);
 		}
@@ -211,8 +211,8 @@ public sealed class VarIntCodec
 		{
 			throw new Exception("not a valid variable sized number");
 		}
-		int mask = (int)(Math.Pow(2.0, (double)(7 - length)) - 1.0);
-		long value = (long)(first & (keepMarker ? 255 : mask));
+		int mask = (int)(Math.Pow(2.0, 7 - length) - 1.0);
+		long value = first & (keepMarker ? 255 : mask);
 		for (int i = 0; i < length; i++)
 		{
 			int next = reader.GetStream().ReadByte();
@@ -269,26 +269,26 @@ public sealed class VarIntCodec
 			count++;
 		}
 		while (remaining != 0L);
-		byte[] array = new byte[count];
-		for (int i = 0; i < array.Length; i++)
+		byte[] bytes = new byte[count];
+		for (int i = 0; i < bytes.Length; i++)
 		{
-			array[i] = (byte)(value >> 8 * (array.Length - i - 1) & 255L);
+			bytes[i] = (byte)(value >> 8 * (bytes.Length - i - 1) & 255L);
 		}
-		return array;
+		return bytes;
 	}
 
 	private static byte[] EncodeWithMarker(long value, int size)
 	{
-		byte[] array = new byte[size];
+		byte[] bytes = new byte[size];
 		long remaining = value;
 		for (int i = size - 1; i >= 0; i--)
 		{
-			array[i] = (byte)(remaining & 255L);
+			bytes[i] = (byte)(remaining & 255L);
 			remaining >>= 8;
 		}
 		int marker = 128 >> size - 1;
-		array[0] = (byte)((int)array[0] | marker);
-		return array;
+		bytes[0] = (byte)(bytes[0] | marker);
+		return bytes;
 	}
 
 	private static int GetRequiredSize(long value)
