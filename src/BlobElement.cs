@@ -1,6 +1,6 @@
 namespace EfdReader
 {
-	public sealed partial class BlobElement : ElementBase
+	public sealed class BlobElement : ElementBase
 	{
 		public BlobElement(ChangeLog changeLog, ElementDefinition definition, byte[] value) : base(changeLog, definition)
 		{

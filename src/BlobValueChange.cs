@@ -37,7 +37,7 @@ namespace EfdReader
         public string GetLabel()
         {
             // The label reads "BinaryElement" here too, so blob changes are told apart only by
-            // FetchRecord.
+            // GetKind.
             return "BinaryElement " + element.GetName() + " value changed from " + FormatBytes(oldValue) + " to " + FormatBytes(newValue);
         }
 

@@ -37,8 +37,8 @@ namespace EfdReader
 		{
 			// Header and elements are both located in the full text.
 			HeaderInfo header = this.headerLocator.FindItem(text);
-			ElementDefinition[] array = this.itemFinder.FindItems(text);
-			return new ElementSchema(header, array);
+			ElementDefinition[] definitions = this.itemFinder.FindItems(text);
+			return new ElementSchema(header, definitions);
 		}
 		private IItemLocator headerLocator;
 		private IItemFinder itemFinder;
